@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Fps : MonoBehaviour {
+
+    float count;
+    public Color textColor = Color.white;
+    string label = string.Empty;
+    GUIStyle style = new GUIStyle();
+}

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+public class VehicleAchievement : AchievmentBase<int>
+{
+    public override void Init()
+    {
+        if (m_achievementList.Count > 0)
+        {
+            m_achievementList.Clear();
+        }
+        DataManager dataManager = DataManager.Instance;
+        for (int i = 0; i < dataManager.m_VehicleDataList.Count; ++i)
+        {
+            m_achievementList.Add(dataManager.m_VehicleDataList[i].m_levelCondition);
+        }
+        // Reversing makes the entries run opposite to the order of m_VehicleDataList.
+        m_achievementList.Reverse();
+    }
+
+    public override void CheckAchievement(int lv, Action<AchievementResult, int> result)
+    {
+        // Every entry at or below lv reports Success, in list order. Fail is reported after the
+        // loop in every case, and no entry is removed.
+        for (int i = 0; i < m_achievementList.Count; ++i)
+        {
+            if (m_achievementList[i] <= lv)
+            {
+                result(AchievementResult.Success, m_achievementList[i]);
+            }
+        }
+        result(AchievementResult.Fail, 0);
+    }
+}
