@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Owns one tracker per achievement kind. They are created in Start and rebuilt whenever Init is

@@ -71,6 +71,7 @@ public class AdManager : MonoSingleton<AdManager>
     private void Start()
     {
         createAdComs();
+        initialize();
     }
 
     // Start에서 생성한 컴포넌트(AdMob)의 설정

@@ -9,6 +9,74 @@ public enum RoadDifficulty
     Hard,       // 어려움
     Extreme,    // 매우 어려움
 }
+
+public enum E_Scene
+{
+    Logo,
+    Intro,
+    InGame,
+}
+
+public enum E_PlayerState
+{
+    None,
+    Alive,
+    Die,
+}
+
+public enum E_PlayerPos
+{
+    Left,
+    Right,
+}
+
+public enum EndRaceType
+{
+    HOME,
+    CLEAR,
+    EXP,
+}
+
+public enum LobbyMenuType
+{
+    Start,
+    Thema,
+    Vehicle,
+    Record,
+    Option,
+}
+
+public enum AchievementResult
+{
+    Success,
+    Fail,
+}
+
+public enum ObstacleType
+{
+    Blank,
+    Fence,
+    DownFence,
+    Score,
+}
+
+public enum RoadLinePosType
+{
+    Left,
+    Right,
+}
+
+public enum SoundType
+{
+    Bgm,
+    SE,
+}
+
+public enum SoundPlayType
+{
+    Full,
+    Cut,
+}
 #endregion 디파인
 
 #region 게임데이터

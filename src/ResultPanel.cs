@@ -1,4 +1,4 @@
-using AdCom;
+using static AdCom;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 
@@ -76,7 +76,7 @@ public class ResultPanel : UIBase
     // still gives input back.
     MonoSingleton<PanelManager>.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
 
-    if (eCallBackResult.Succeeded == result)
+    if (eCallBackResult.Done == result)
     {
      // Continuing is granted only when the reward ad reports success.
      MonoSingleton<GameManager>.Instance.ContinueRace();
@@ -95,7 +95,7 @@ public class ResultPanel : UIBase
 	  {
 		  MonoSingleton<PanelManager>.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
 
-		  if (eCallBackResult.Succeeded == result)
+		  if (eCallBackResult.Done == result)
 		  {
 			  // Bonus experience ends the race with the EXP type, and only after a successful
 			  // reward ad.

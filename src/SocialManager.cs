@@ -1,0 +1,4 @@
+public class SocialManager : MonoSingleton<SocialManager>
+{
+    public SocialService m_social = new SocialService();
+}

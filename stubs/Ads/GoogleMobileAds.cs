@@ -1,0 +1,262 @@
+// Stand-in for the Google Mobile Ads (AdMob) plug-in's GoogleMobileAds.Api: ads load some frames after
+// the request, Show prints an [ad] line and the ad closes by itself, watched or (Engine.SkipNextAd) skipped.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static void Initialize(string appId)
+        {
+        }
+    }
+
+    public class AdRequest
+    {
+        public const string TestDeviceSimulator = "SIMULATOR";
+
+        public class Builder
+        {
+            public Builder AddTestDevice(string deviceId)
+            {
+                return this;
+            }
+
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class AdSize
+    {
+        public const int FullWidth = -1;
+
+        public AdSize(int width, int height)
+        {
+        }
+    }
+
+    public enum AdPosition
+    {
+        Bottom,
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+
+    internal static class AdMobFrames
+    {
+        public const int Load = 30;
+        public const int Watch = 120;
+
+        private static int s_frame;
+        private static List<(int frame, Action action)> s_pending = new List<(int frame, Action action)>();
+
+        static AdMobFrames()
+        {
+            Engine.AfterUpdate += Run;
+            Engine.OnReset += () => s_pending.Clear();
+        }
+
+        public static void After(int frames, Action action)
+        {
+            s_pending.Add((s_frame + frames, action));
+        }
+
+        private static void Run()
+        {
+            ++s_frame;
+            List<(int frame, Action action)> due = s_pending.FindAll(p => p.frame <= s_frame);
+            s_pending.RemoveAll(p => p.frame <= s_frame);
+            foreach (var p in due)
+            {
+                p.action();
+            }
+        }
+
+        public static bool TakeSkip()
+        {
+            bool skip = Engine.SkipNextAd;
+            Engine.SkipNextAd = false;
+            return skip;
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        private static RewardBasedVideoAd s_instance;
+        private bool m_loading;
+        private bool m_loaded;
+
+        static RewardBasedVideoAd()
+        {
+            Engine.OnReset += () => s_instance = null;
+        }
+
+        public static RewardBasedVideoAd Instance
+        {
+            get
+            {
+                if (null == s_instance)
+                {
+                    s_instance = new RewardBasedVideoAd();
+                }
+                return s_instance;
+            }
+        }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            if (m_loading || m_loaded)
+            {
+                return;
+            }
+            m_loading = true;
+            AdMobFrames.After(AdMobFrames.Load, () =>
+            {
+                m_loading = false;
+                m_loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public bool IsLoaded()
+        {
+            return m_loaded;
+        }
+
+        public void Show()
+        {
+            if (!m_loaded)
+            {
+                return;
+            }
+            m_loaded = false;
+            bool skip = AdMobFrames.TakeSkip();
+            Console.WriteLine("[ad] AdMob reward shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            AdMobFrames.After(AdMobFrames.Watch, () =>
+            {
+                if (!skip)
+                {
+                    OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+                }
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+    }
+
+    public class InterstitialAd
+    {
+        private bool m_loaded;
+        private bool m_destroyed;
+
+        public InterstitialAd(string adUnitId)
+        {
+        }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
+
+        public void LoadAd(AdRequest request)
+        {
+            AdMobFrames.After(AdMobFrames.Load, () =>
+            {
+                if (!m_destroyed)
+                {
+                    m_loaded = true;
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public bool IsLoaded()
+        {
+            return m_loaded;
+        }
+
+        public void Show()
+        {
+            if (!m_loaded)
+            {
+                return;
+            }
+            m_loaded = false;
+            AdMobFrames.TakeSkip();
+            Console.WriteLine("[ad] AdMob video shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            AdMobFrames.After(AdMobFrames.Watch, () => OnAdClosed?.Invoke(this, EventArgs.Empty));
+        }
+
+        public void Destroy()
+        {
+            m_destroyed = true;
+            m_loaded = false;
+        }
+    }
+
+    public class BannerView
+    {
+        private bool m_destroyed;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+        }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdOpening { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
+
+        public void LoadAd(AdRequest request)
+        {
+            AdMobFrames.After(AdMobFrames.Load, () =>
+            {
+                if (!m_destroyed)
+                {
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public void Show()
+        {
+            Console.WriteLine("[ad] AdMob banner shown");
+        }
+
+        public void Hide()
+        {
+            Console.WriteLine("[ad] AdMob banner hidden");
+        }
+
+        public void Destroy()
+        {
+            m_destroyed = true;
+        }
+    }
+}

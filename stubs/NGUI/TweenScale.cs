@@ -1,0 +1,22 @@
+// Stand-in for NGUI's TweenScale: tweens the local scale of its GameObject.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        TweenScale comp = Begin<TweenScale>(go, duration, 0f);
+        comp.from = go.transform.localScale;
+        comp.to = scale;
+        comp.FinishIfInstant();
+        return comp;
+    }
+
+    protected override void OnUpdate(float factor)
+    {
+        transform.localScale = from + (to - from) * factor;
+    }
+}

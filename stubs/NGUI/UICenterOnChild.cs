@@ -1,0 +1,18 @@
+// Stand-in for NGUI's UICenterOnChild: centres a scroll view on one of its children and reports it.
+using UnityEngine;
+
+public class UICenterOnChild : MonoBehaviour
+{
+    public delegate void OnCenterCallback(GameObject centeredObject);
+
+    public OnCenterCallback onCenter;
+
+    public GameObject centeredObject { get; private set; }
+
+    public void CenterOn(Transform target)
+    {
+        centeredObject = target.gameObject;
+        if (onCenter != null)
+            onCenter(centeredObject);
+    }
+}

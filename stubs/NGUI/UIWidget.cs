@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UIWidget: a drawn element of a panel (nothing is drawn here).
+public class UIWidget : UIRect
+{
+}

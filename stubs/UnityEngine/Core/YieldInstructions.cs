@@ -1,0 +1,49 @@
+// Stand-in for UnityEngine's yield instructions: YieldInstruction, WaitForSeconds, WaitForEndOfFrame,
+// CustomYieldInstruction and AsyncOperation.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float m_seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            m_seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current { get { return null; } }
+
+        public bool MoveNext()
+        {
+            return keepWaiting;
+        }
+
+        public virtual void Reset()
+        {
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal int m_sceneIndex;
+
+        public bool isDone { get; internal set; }
+        public float progress { get; internal set; }
+        public bool allowSceneActivation { get; set; } = true;
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine's AudioClip and AudioSource: no sound; Play and PlayOneShot print
+// `[sound] play NAME` (not while muted), Stop prints `[sound] stop NAME` when it was playing.
+using System;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool mute;
+        string m_playing;
+
+        public bool isPlaying
+        {
+            get { return m_playing != null; }
+        }
+
+        public void Play()
+        {
+            if (clip == null)
+            {
+                return;
+            }
+            m_playing = clip.name;
+            if (!mute)
+            {
+                Console.WriteLine("[sound] play " + clip.name);
+            }
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        {
+            if (clip != null && !mute)
+            {
+                Console.WriteLine("[sound] play " + clip.name);
+            }
+        }
+
+        public void Stop()
+        {
+            if (m_playing != null)
+            {
+                Console.WriteLine("[sound] stop " + m_playing);
+                m_playing = null;
+            }
+        }
+    }
+}
