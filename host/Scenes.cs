@@ -8,9 +8,10 @@ using UnityEngine;
 public static class Scenes
 {
     /// <summary>
-    /// Length of the road loop: a lap takes about 15 s at the guide's 35 units per second.
+    /// Length of the road loop: a lap takes about 15.8 s at the guide's 35 units per second (rising),
+    /// so that the quarter events meet Easy (under 5 s), Normal (5-15 s) and Hard (after) placements.
     /// </summary>
-    public const float RoadLength = 540f;
+    public const float RoadLength = 560f;
 
     public static void BuildLogo()
     {

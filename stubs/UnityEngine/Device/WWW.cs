@@ -18,6 +18,7 @@ namespace UnityEngine
         volatile bool m_isDone;
         string m_text = string.Empty;
         string m_error;
+        Task m_request;
 
         public WWW(string url)
         {
@@ -28,7 +29,7 @@ namespace UnityEngine
                 m_isDone = true;
                 return;
             }
-            Task.Run(() => Get(target));
+            m_request = Task.Run(() => Get(target));
         }
 
         public bool isDone
@@ -46,9 +47,18 @@ namespace UnityEngine
             get { return m_isDone ? m_error : null; }
         }
 
+        // The frames run far faster than the wall clock, so a waiting coroutine holds its frame until
+        // the answer (or the client's timeout) is in: a run repeats whatever the machine's speed.
         public override bool keepWaiting
         {
-            get { return !m_isDone; }
+            get
+            {
+                if (m_request != null)
+                {
+                    m_request.Wait();
+                }
+                return !m_isDone;
+            }
         }
 
         async Task Get(string target)
