@@ -23,14 +23,16 @@ public sealed class GameRun : IDisposable
     }
 
     /// <summary>
-    /// Runs the command lines and returns what the game printed meanwhile.
+    /// Runs the command lines and returns what the game printed meanwhile, which must hold no exception.
     /// </summary>
     public string Run(params string[] lines)
     {
         int start = m_out.GetStringBuilder().Length;
         foreach (string line in lines)
             GameHost.Execute(line);
-        return m_out.GetStringBuilder().ToString(start, m_out.GetStringBuilder().Length - start);
+        string output = m_out.GetStringBuilder().ToString(start, m_out.GetStringBuilder().Length - start);
+        Assert.DoesNotContain("Exception: ", output);
+        return output;
     }
 
     public string ToLobby()
