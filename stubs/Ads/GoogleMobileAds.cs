@@ -56,44 +56,6 @@ namespace GoogleMobileAds.Api
         public double Amount;
     }
 
-    internal static class AdMobFrames
-    {
-        public const int Load = 30;
-        public const int Watch = 120;
-
-        private static int s_frame;
-        private static List<(int frame, Action action)> s_pending = new List<(int frame, Action action)>();
-
-        static AdMobFrames()
-        {
-            Engine.AfterUpdate += Run;
-            Engine.OnReset += () => s_pending.Clear();
-        }
-
-        public static void After(int frames, Action action)
-        {
-            s_pending.Add((s_frame + frames, action));
-        }
-
-        private static void Run()
-        {
-            ++s_frame;
-            List<(int frame, Action action)> due = s_pending.FindAll(p => p.frame <= s_frame);
-            s_pending.RemoveAll(p => p.frame <= s_frame);
-            foreach (var p in due)
-            {
-                p.action();
-            }
-        }
-
-        public static bool TakeSkip()
-        {
-            bool skip = Engine.SkipNextAd;
-            Engine.SkipNextAd = false;
-            return skip;
-        }
-    }
-
     public class RewardBasedVideoAd
     {
         private static RewardBasedVideoAd s_instance;
@@ -132,7 +94,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             m_loading = true;
-            AdMobFrames.After(AdMobFrames.Load, () =>
+            AdFrames.After(AdFrames.Load, () =>
             {
                 m_loading = false;
                 m_loaded = true;
@@ -152,11 +114,11 @@ namespace GoogleMobileAds.Api
                 return;
             }
             m_loaded = false;
-            bool skip = AdMobFrames.TakeSkip();
+            bool skip = AdFrames.TakeSkip();
             Console.WriteLine("[ad] AdMob reward shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            AdMobFrames.After(AdMobFrames.Watch, () =>
+            AdFrames.After(AdFrames.Watch, () =>
             {
                 if (!skip)
                 {
@@ -184,7 +146,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            AdMobFrames.After(AdMobFrames.Load, () =>
+            AdFrames.After(AdFrames.Load, () =>
             {
                 if (!m_destroyed)
                 {
@@ -206,10 +168,10 @@ namespace GoogleMobileAds.Api
                 return;
             }
             m_loaded = false;
-            AdMobFrames.TakeSkip();
+            AdFrames.TakeSkip();
             Console.WriteLine("[ad] AdMob video shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            AdMobFrames.After(AdMobFrames.Watch, () => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            AdFrames.After(AdFrames.Watch, () => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
 
         public void Destroy()
@@ -235,7 +197,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            AdMobFrames.After(AdMobFrames.Load, () =>
+            AdFrames.After(AdFrames.Load, () =>
             {
                 if (!m_destroyed)
                 {
