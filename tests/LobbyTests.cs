@@ -64,6 +64,11 @@ public class LobbyTests
 
             Assert.Contains("label m_level: 3", game.Run("swipe left", "wait 0.5", "screen"));
             Assert.Contains("label m_level: 2", game.Run("swipe right", "wait 0.5", "screen"));
+
+            game.Run("click m_btnStart", "wait 0.5");
+            Texture shown = RoadManager.Instance.MainRoadMat.GetTexture(Shader.PropertyToID("_MainTex"));
+            Assert.Equal(GameManager.Instance.m_themaPool[2].Tex, shown);
+            Assert.Equal("Thema_2", shown.name);
         }
     }
 

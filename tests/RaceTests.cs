@@ -14,6 +14,11 @@ public class RaceTests
     static GameManager GM { get { return GameManager.Instance; } }
     static GamePlayData Data { get { return DataManager.Instance.m_gamePlayData; } }
 
+    static Color RoadTint()
+    {
+        return RoadManager.Instance.MainRoadMat.GetColor(Shader.PropertyToID("_TintColor"));
+    }
+
     static string Label(string screen, string name)
     {
         Match m = Regex.Match(screen, "label " + name + ": (.*)");
@@ -95,6 +100,10 @@ public class RaceTests
             game.ToLobby();
             game.Run("click m_btnStart", "wait 6.983", "swipe down", "wait 1", "click m_btnPause", "wait 1");
             float paused = GM.Timer.ElapsedTime;
+            Color tint = RoadTint();
+            Assert.NotEqual(new Color(0, 202f / 255f, 1f), tint);
+            game.Run("wait 0.5");
+            Assert.Equal(tint, RoadTint());
             Assert.Equal(GameState.Pause, GM.m_gameState);
             Assert.Equal(0f, Time.timeScale);
             Assert.Contains("[panel PausePopUpPanel]", GameHost.Screen());
@@ -111,6 +120,7 @@ public class RaceTests
             string lobby = GameHost.Screen();
             Assert.Equal(GameState.Lobby, GM.m_gameState);
             Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(new Color(0, 202f / 255f, 1f), RoadTint());
             Assert.Contains("[panel LobbyBottomPanel]", lobby);
             Assert.DoesNotContain("InGamePanel", lobby);
             Assert.DoesNotContain("PausePopUpPanel", lobby);

@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) plug-in's GoogleMobileAds.Api: ads load some frames after
 // the request, Show prints an [ad] line and the ad closes by itself, watched or (Engine.SkipNextAd) skipped.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api

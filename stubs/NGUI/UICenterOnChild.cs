@@ -7,12 +7,9 @@ public class UICenterOnChild : MonoBehaviour
 
     public OnCenterCallback onCenter;
 
-    public GameObject centeredObject { get; private set; }
-
     public void CenterOn(Transform target)
     {
-        centeredObject = target.gameObject;
         if (onCenter != null)
-            onCenter(centeredObject);
+            onCenter(target.gameObject);
     }
 }

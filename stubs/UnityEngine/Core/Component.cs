@@ -11,7 +11,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
         }
 
         public override string name

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's MonoBehaviour: script components with coroutines and print.
-using System;
 using System.Collections;
 using System.Reflection;
 

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's Object: names, destroyed objects compare equal to null, Destroy, Instantiate, Find.
-using System;
-
 namespace UnityEngine
 {
     public class Object
@@ -90,11 +88,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Cloner.Instantiate(original, parent);
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Quaternion: rotations, Euler angles in Unity's Z-X-Y order.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -75,11 +74,6 @@ namespace UnityEngine
                 angle += 360f;
             }
             return angle >= 360f ? 0f : angle;
-        }
-
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
         }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -181,11 +175,6 @@ namespace UnityEngine
             Vector3 u = new Vector3(q.x, q.y, q.z);
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

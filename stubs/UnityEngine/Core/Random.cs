@@ -10,8 +10,6 @@ namespace UnityEngine
             s_random = new System.Random(seed);
         }
 
-        public static float value { get { return (float)s_random.NextDouble(); } }
-
         public static float Range(float min, float max)
         {
             return min + (float)s_random.NextDouble() * (max - min);

@@ -6,7 +6,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -15,7 +14,6 @@ namespace UnityEngine
             deltaTime = 0f;
             unscaledDeltaTime = 0f;
             time = 0f;
-            unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -26,7 +24,6 @@ namespace UnityEngine
             unscaledDeltaTime = Engine.FrameStep;
             deltaTime = Engine.FrameStep * timeScale;
             time += deltaTime;
-            unscaledTime += unscaledDeltaTime;
         }
     }
 }

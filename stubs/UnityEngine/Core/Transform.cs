@@ -119,10 +119,6 @@ namespace UnityEngine
             get { return (object)m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, point);

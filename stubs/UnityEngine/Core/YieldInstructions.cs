@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's yield instructions: YieldInstruction, WaitForSeconds, WaitForEndOfFrame,
 // CustomYieldInstruction and AsyncOperation.
-using System.Collections;
-
 namespace UnityEngine
 {
     public class YieldInstruction
@@ -22,20 +20,9 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current { get { return null; } }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 
     public class AsyncOperation : YieldInstruction

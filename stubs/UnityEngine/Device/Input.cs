@@ -43,11 +43,6 @@ namespace UnityEngine
             return button == 0 && s_pressed && !s_wasPressed;
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && s_pressed;
-        }
-
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && !s_pressed && s_wasPressed;

@@ -34,10 +34,6 @@ namespace UnityEngine
 
         public Shader shader;
 
-        public Material()
-        {
-        }
-
         public Material(Shader shader)
         {
             this.shader = shader;

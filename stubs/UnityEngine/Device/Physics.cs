@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled = true;
     }
 
     public class BoxCollider : Collider
@@ -95,7 +94,7 @@ namespace UnityEngine
                 foreach (Component c in go.m_components)
                 {
                     BoxCollider box = c as BoxCollider;
-                    if ((object)box != null && box.enabled)
+                    if ((object)box != null)
                     {
                         s_boxes.Add(new Box { collider = box });
                     }

@@ -46,12 +46,6 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int value;
-            return Values.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
         public static void SetInt(string key, int value)
         {
             Values[key] = value;

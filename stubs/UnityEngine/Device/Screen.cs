@@ -13,12 +13,11 @@ namespace UnityEngine
             get { return 720; }
         }
 
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 }

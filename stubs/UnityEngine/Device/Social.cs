@@ -9,8 +9,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
-        string userName { get; }
     }
 }
 
@@ -20,21 +18,8 @@ namespace UnityEngine
     {
         class LocalUser : ILocalUser
         {
-            bool m_authenticated;
-
-            public bool authenticated
-            {
-                get { return m_authenticated; }
-            }
-
-            public string userName
-            {
-                get { return m_authenticated ? Environment.UserName : string.Empty; }
-            }
-
             public void Authenticate(Action<bool> callback)
             {
-                m_authenticated = true;
                 Console.WriteLine("[social] signed in");
                 if (callback != null)
                 {
@@ -44,11 +29,6 @@ namespace UnityEngine
         }
 
         static LocalUser s_localUser = new LocalUser();
-
-        static Social()
-        {
-            Engine.OnReset += () => s_localUser = new LocalUser();
-        }
 
         public static ILocalUser localUser
         {
