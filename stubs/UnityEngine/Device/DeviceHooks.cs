@@ -1,5 +1,5 @@
-// Not a Unity API: ties the device stand-ins to the stand-in engine's frame (triggers, the Android
-// plug-in's answers, particle timing) and clears their state on Engine.Reset.
+// Not a Unity API: ties the device stand-ins to the stand-in engine's frame (triggers and the Android
+// plug-in's answers) and clears their state on Engine.Reset.
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -15,7 +15,6 @@ namespace UnityEngine
             {
                 Triggers.Step();
                 AndroidPlugins.Step();
-                ParticleSystem.Step();
             };
             Engine.OnReset += () =>
             {
