@@ -74,11 +74,12 @@ public static class Make
     }
 
     /// <summary>
-    /// A panel object named name (the class name by default) with its UIPanel wired into m_panel.
+    /// A panel object named name (the class name by default) with its UIPanel wired into m_panel; without
+    /// a parent, an inactive root (a prefab's).
     /// </summary>
     public static T Panel<T>(Transform parent, bool active, string name = null) where T : UIBase
     {
-        GameObject go = Child(parent, name ?? typeof(T).Name, active);
+        GameObject go = parent != null ? Child(parent, name ?? typeof(T).Name, active) : Root(name ?? typeof(T).Name);
         UIPanel panel = go.AddComponent<UIPanel>();
         T ui = go.AddComponent<T>();
         GameHost.Wire(ui, "m_panel", panel);

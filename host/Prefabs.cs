@@ -91,20 +91,9 @@ public static class Prefabs
         return form;
     }
 
-    static T PanelAsset<T>(out Transform t) where T : UIBase
-    {
-        GameObject go = Make.Root(typeof(T).Name);
-        UIPanel panel = go.AddComponent<UIPanel>();
-        T ui = go.AddComponent<T>();
-        GameHost.Wire(ui, "m_panel", panel);
-        t = go.transform;
-        return ui;
-    }
-
     static UIBase ToastMessage()
     {
-        Transform t;
-        ToastMessagePanel p = PanelAsset<ToastMessagePanel>(out t);
+        ToastMessagePanel p = Make.Panel<ToastMessagePanel>(null, false);
         Make.Button(p, "m_btnBlack");
         UIWidget container = Make.Part<UIWidget>(p, "m_container");
         Make.Label(p, "m_subject", "", container.transform);
@@ -114,8 +103,7 @@ public static class Prefabs
 
     static UIBase ItemMessage()
     {
-        Transform t;
-        ItemMessagePanel p = PanelAsset<ItemMessagePanel>(out t);
+        ItemMessagePanel p = Make.Panel<ItemMessagePanel>(null, false);
         Make.Button(p, "m_btnTouch");
         UIWidget container = Make.Part<UIWidget>(p, "m_container");
         Make.Label(p, "m_subject", "NEW", container.transform);
@@ -127,8 +115,7 @@ public static class Prefabs
 
     static UIBase ReviewConfirm()
     {
-        Transform t;
-        ReviewConfirmPanel p = PanelAsset<ReviewConfirmPanel>(out t);
+        ReviewConfirmPanel p = Make.Panel<ReviewConfirmPanel>(null, false);
         Scenes.ConfirmParts(p);
         Asset(p.gameObject, false);
         return p;
@@ -136,8 +123,7 @@ public static class Prefabs
 
     static UIBase PausePopUp()
     {
-        Transform t;
-        PausePopUpPanel p = PanelAsset<PausePopUpPanel>(out t);
+        PausePopUpPanel p = Make.Panel<PausePopUpPanel>(null, false);
         Make.Button(p, "m_btnResume");
         Make.Button(p, "m_btnHome");
         Asset(p.gameObject, false);
@@ -146,8 +132,7 @@ public static class Prefabs
 
     static UIBase Result()
     {
-        Transform t;
-        ResultPanel p = PanelAsset<ResultPanel>(out t);
+        ResultPanel p = Make.Panel<ResultPanel>(null, false);
         Make.Part<UISprite>(p, "m_imgBlack");
         Make.Label(p, "m_labelLastScore", "0");
         Make.Label(p, "m_labelLastTime", "0 sec");
@@ -163,8 +148,7 @@ public static class Prefabs
 
     static UIBase Tutorial()
     {
-        Transform t;
-        TutorialPanel p = PanelAsset<TutorialPanel>(out t);
+        TutorialPanel p = Make.Panel<TutorialPanel>(null, false);
         Make.Button(p, "m_btnTouch");
         UIWidget container = Make.Part<UIWidget>(p, "m_container");
         Make.Part<UISprite>(p, "m_tuto1", container.transform, false);
