@@ -81,7 +81,12 @@ public class GameManager : MonoSingleton<GameManager>
 
     public void StartRace()
     {
-        // A retry from the result panel starts from the lobby's state.
+        // A retry from the result panel records the finished race, then starts from the lobby's state.
+        if (m_gameState == GameState.Result)
+        {
+            RecordRace(EndRaceType.CLEAR);
+            DataManager.Instance.SaveData();
+        }
         ResetRace();
 
         int playCount = m_playData.m_curGamePlayCount;
@@ -160,15 +165,9 @@ public class GameManager : MonoSingleton<GameManager>
             return;
         }
 
-        m_getExp = GameFormula.ScoreToExp(m_IngameScore);
-        if (type == EndRaceType.EXP)
-        {
-            m_getExp *= 2;
-        }
-
         DataManager dataMGR = DataManager.Instance;
         int oldLevel = dataMGR.m_gamePlayData.m_level;
-        dataMGR.CollectSaveData();
+        RecordRace(type);
         int newLevel = dataMGR.m_gamePlayData.m_level;
 
         // One popup for each bike and road that the new level unlocks; the queue starts after both checks.
@@ -218,6 +217,19 @@ public class GameManager : MonoSingleton<GameManager>
         ResetRace();
         m_gameState = GameState.Lobby;
         PanelManager.Instance.GetPanel<LobbyBottomPanel>(true);
+    }
+
+    /// <summary>
+    /// Experience, records and level of the race that just ended.
+    /// </summary>
+    void RecordRace(EndRaceType type)
+    {
+        m_getExp = GameFormula.ScoreToExp(m_IngameScore);
+        if (type == EndRaceType.EXP)
+        {
+            m_getExp *= 2;
+        }
+        DataManager.Instance.CollectSaveData();
     }
 
     void EnqueueItemMessage<T>(T data) where T : class

@@ -171,7 +171,11 @@ public class RaceTests
 
             for (int race = 2; race <= 3; race++)
             {
+                int total = Data.m_totalScore + GM.m_IngameScore;
+                byte[] save = File.ReadAllBytes(Path.Combine(game.Folder, "D_001.dat"));
                 game.Run("click m_btnRetry");
+                Assert.Equal(total, Data.m_totalScore);
+                Assert.NotEqual(save, File.ReadAllBytes(Path.Combine(game.Folder, "D_001.dat")));
                 Assert.Equal(GameState.GamePlay, GM.m_gameState);
                 Assert.Equal(0, GM.m_IngameScore);
                 Assert.DoesNotContain("ResultPanel", GameHost.Screen());
