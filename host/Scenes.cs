@@ -136,8 +136,10 @@ public static class Scenes
     static UIBase LobbyBottom(Transform holder)
     {
         LobbyBottomPanel p = Make.Panel<LobbyBottomPanel>(holder, true);
-        Make.Button(p, "m_btnStart");
-        Make.Toggle(p, "m_toggleStart", 1, true);
+        // The Start button is the start toggle of the menu's group: one object, named after the button.
+        UIToggle start = Make.Toggle(p, "m_toggleStart", 1, true);
+        start.gameObject.name = "m_btnStart";
+        GameHost.Wire(p, "m_btnStart", start.gameObject.AddComponent<UIButton>());
         Make.Toggle(p, "m_toggleThema", 1, false);
         Make.Toggle(p, "m_toggleVehicle", 1, false);
         Make.Toggle(p, "m_toggleRecord", 1, false);

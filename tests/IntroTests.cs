@@ -16,7 +16,8 @@ public class IntroTests
     {
         using (GameRun game = new GameRun())
         {
-            Assert.Contains("[panel LogoPanel]", game.Run("wait 1", "screen"));
+            string logo = game.Run("wait 1", "screen");
+            Assert.Contains("[panel LogoPanel]", logo);
             string intro = game.Run("wait 4", "screen");
             Assert.Contains("[panel IntroPanel]", intro);
             Assert.DoesNotContain("LogoPanel", intro);
@@ -29,6 +30,7 @@ public class IntroTests
             Assert.Contains("label m_bestScore: 0", output);
             Assert.Contains("label m_lastDriveTime: 0 sec", output);
             Assert.Contains("[gui] 60 FPS", output);
+            Assert.Single(Regex.Matches(logo + intro + output, Regex.Escape("[ad] AdMob banner shown")));
             Assert.DoesNotContain("IntroPanel", GameHost.Screen());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<DataManager>());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppController>().VersionChecker);

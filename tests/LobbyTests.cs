@@ -39,6 +39,12 @@ public class LobbyTests
             Assert.Equal(0f, Yaw());
             Assert.Equal(GameState.Lobby, GameManager.Instance.m_gameState);
             Assert.Contains("[open url] market://details?id=com.zenderex.realmonsterfishing2018", game.Run("click m_btnMFSequnce"));
+
+            // The Start button is the start toggle: the section left through it opens again.
+            Assert.Contains("toggle m_btnStart = on", back);
+            Assert.Contains("[panel RecordPanel]", game.Run("click m_toggleRecord", "wait 0.5", "screen"));
+            game.Run("click m_btnStart", "wait 0.5", "click m_btnStart");
+            Assert.Equal(GameState.GamePlay, GameManager.Instance.m_gameState);
         }
     }
 

@@ -61,8 +61,8 @@ public class RaceTests
         using (var game = new GameRun())
         {
             game.ToLobby();
-            string hud = game.Run("click m_btnStart", "wait 6.983", "swipe down", "wait 3.867", "swipe down",
-                "wait 7.333", "tap", "wait 2.7", "swipe down", "wait 1.017", "tap", "wait 4.1", "screen");
+            string hud = game.Run("click m_btnStart", "wait 7.117", "swipe down", "wait 3.867", "swipe down",
+                "wait 7.417", "tap", "wait 2.6", "swipe down", "wait 1.133", "tap", "wait 4.033", "tap", "wait 2.5", "screen");
             Assert.Contains("label m_labelOver: Over 30 Scores !", hud);
             game.Run("wait 5");
             Assert.Equal(GameState.Result, GM.m_gameState);
@@ -169,6 +169,9 @@ public class RaceTests
             byte[] png = File.ReadAllBytes(Path.Combine(game.Folder, "game_play.png"));
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png[..4]);
 
+            // On the third race a click while the video ad covers the screen is blocked; the skip waits for the next ad.
+            string[] coveredClick = { "wait 7.6", "ads skip", "click m_btnExp", "wait 4.4" };
+            string output = null;
             for (int race = 2; race <= 3; race++)
             {
                 int total = Data.m_totalScore + GM.m_IngameScore;
@@ -180,12 +183,14 @@ public class RaceTests
                 Assert.Equal(0, GM.m_IngameScore);
                 Assert.DoesNotContain("ResultPanel", GameHost.Screen());
                 Assert.Equal(race, Data.m_gamePlayCount);
-                string output = game.Run(NoInputRace);
+                output = game.Run(race == 3 ? coveredClick : NoInputRace);
                 Assert.Equal(race == 3, output.Contains("[ad] AdMob video shown"));
             }
+            Assert.Contains("[host] click blocked", output);
+            Assert.Equal(GameState.Result, GM.m_gameState);
 
             int exp = Data.m_curExp;
-            string bonus = game.Run("wait 2.5", "click m_btnExp", "wait 2.5");
+            string bonus = game.Run("ads watch", "click m_btnExp", "wait 2.5");
             Assert.Contains("[ad] AdMob reward shown", bonus);
             Assert.Equal(GameState.Lobby, GM.m_gameState);
             Assert.True(GM.m_IngameScore > 0);

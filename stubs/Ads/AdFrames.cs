@@ -1,5 +1,5 @@
-// Part of the ad stand-ins (AdMob and Unity Ads): what happens some frames later, and the host's
-// "ads skip" taken by the next ad shown.
+// Part of the ad stand-ins (AdMob and Unity Ads): what happens some frames later, a full-screen ad
+// covering the game (Engine.AdsShowing) until it closes, and the host's "ads skip" taken by the next ad shown.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,6 +32,16 @@ internal static class AdFrames
         {
             p.action();
         }
+    }
+
+    public static void Cover(Action closed)
+    {
+        Engine.AdsShowing++;
+        After(Watch, () =>
+        {
+            Engine.AdsShowing--;
+            closed();
+        });
     }
 
     public static bool TakeSkip()

@@ -52,7 +52,7 @@ namespace UnityEngine.Advertisements
             s_busy.Add(placementId);
             ShowResult result = AdFrames.TakeSkip() ? ShowResult.Skipped : ShowResult.Finished;
             Console.WriteLine("[ad] UnityAds " + placementId + " shown");
-            AdFrames.After(AdFrames.Watch, () =>
+            AdFrames.Cover(() =>
             {
                 showOptions.resultCallback?.Invoke(result);
                 AdFrames.After(AdFrames.Load, () => s_busy.Remove(placementId));

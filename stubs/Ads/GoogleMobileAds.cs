@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) plug-in's GoogleMobileAds.Api: ads load some frames after
-// the request, Show prints an [ad] line and the ad closes by itself, watched or (Engine.SkipNextAd) skipped.
+// the request, Show prints an [ad] line and the ad closes by itself, watched or (Engine.SkipNextAd) skipped;
+// a banner shows once its ad has loaded.
 using System;
 using UnityEngine;
 
@@ -117,7 +118,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("[ad] AdMob reward shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            AdFrames.After(AdFrames.Watch, () =>
+            AdFrames.Cover(() =>
             {
                 if (!skip)
                 {
@@ -170,7 +171,7 @@ namespace GoogleMobileAds.Api
             AdFrames.TakeSkip();
             Console.WriteLine("[ad] AdMob video shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            AdFrames.After(AdFrames.Watch, () => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            AdFrames.Cover(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
 
         public void Destroy()
@@ -200,6 +201,7 @@ namespace GoogleMobileAds.Api
             {
                 if (!m_destroyed)
                 {
+                    Console.WriteLine("[ad] AdMob banner shown");
                     OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 }
             });

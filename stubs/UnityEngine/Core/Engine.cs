@@ -19,6 +19,7 @@ namespace UnityEngine
         public static bool QuitRequested;
         public static bool PermissionDenied;
         public static bool SkipNextAd;
+        public static int AdsShowing;
 
         public static event Action AfterUpdate;
         public static event Action OnReset;
@@ -133,6 +134,7 @@ namespace UnityEngine
             QuitRequested = false;
             PermissionDenied = false;
             SkipNextAd = false;
+            AdsShowing = 0;
             if (OnReset != null)
             {
                 OnReset();

@@ -16,28 +16,19 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
-        internal void GetWorldBounds(out Vector3 min, out Vector3 max)
+        /// <summary>
+        /// The box in world space: its centre, its three axes and its half sizes along them.
+        /// </summary>
+        internal void GetWorldBox(out Vector3 centre, Vector3[] axes, out Vector3 half)
         {
             Transform t = transform;
-            Vector3 p = t.position;
             Quaternion q = t.rotation;
             Vector3 s = t.lossyScale;
-            float cx = center.x * s.x, cy = center.y * s.y, cz = center.z * s.z;
-            float hx = Math.Abs(size.x * s.x) * 0.5f, hy = Math.Abs(size.y * s.y) * 0.5f, hz = Math.Abs(size.z * s.z) * 0.5f;
-            float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
-            float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
-            float wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
-            float m00 = 1f - 2f * (yy + zz), m01 = 2f * (xy - wz), m02 = 2f * (xz + wy);
-            float m10 = 2f * (xy + wz), m11 = 1f - 2f * (xx + zz), m12 = 2f * (yz - wx);
-            float m20 = 2f * (xz - wy), m21 = 2f * (yz + wx), m22 = 1f - 2f * (xx + yy);
-            float wcx = p.x + m00 * cx + m01 * cy + m02 * cz;
-            float wcy = p.y + m10 * cx + m11 * cy + m12 * cz;
-            float wcz = p.z + m20 * cx + m21 * cy + m22 * cz;
-            float ex = Math.Abs(m00) * hx + Math.Abs(m01) * hy + Math.Abs(m02) * hz;
-            float ey = Math.Abs(m10) * hx + Math.Abs(m11) * hy + Math.Abs(m12) * hz;
-            float ez = Math.Abs(m20) * hx + Math.Abs(m21) * hy + Math.Abs(m22) * hz;
-            min = new Vector3(wcx - ex, wcy - ey, wcz - ez);
-            max = new Vector3(wcx + ex, wcy + ey, wcz + ez);
+            centre = t.position + q * Vector3.Scale(center, s);
+            axes[0] = q * Vector3.right;
+            axes[1] = q * Vector3.up;
+            axes[2] = q * Vector3.forward;
+            half = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)) * 0.5f;
         }
     }
 
@@ -68,8 +59,9 @@ namespace UnityEngine
         struct Box
         {
             public BoxCollider collider;
-            public Vector3 min;
-            public Vector3 max;
+            public Vector3 centre;
+            public Vector3[] axes;
+            public Vector3 half;
         }
 
         static HashSet<(BoxCollider, BoxCollider)> s_overlapping = new HashSet<(BoxCollider, BoxCollider)>();
@@ -127,7 +119,8 @@ namespace UnityEngine
                 for (int i = 0; i < s_boxes.Count; i++)
                 {
                     Box b = s_boxes[i];
-                    b.collider.GetWorldBounds(out b.min, out b.max);
+                    b.axes = new Vector3[3];
+                    b.collider.GetWorldBox(out b.centre, b.axes, out b.half);
                     s_boxes[i] = b;
                 }
             }
@@ -141,7 +134,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (a.max.x < b.min.x || b.max.x < a.min.x || a.max.y < b.min.y || b.max.y < a.min.y || a.max.z < b.min.z || b.max.z < a.min.z)
+                    if (!Overlap(a, b))
                     {
                         continue;
                     }
@@ -164,6 +157,33 @@ namespace UnityEngine
             {
                 pair.Item1.gameObject.SendMessage("OnTriggerEnter", pair.Item2);
             }
+        }
+
+        /// <summary>
+        /// Separating axes of two oriented boxes: the three axes of each, and the crosses of one's with the other's.
+        /// </summary>
+        static bool Overlap(Box a, Box b)
+        {
+            Vector3 d = b.centre - a.centre;
+            for (int i = 0; i < 15; i++)
+            {
+                Vector3 l = i < 3 ? a.axes[i] : i < 6 ? b.axes[i - 3] : Vector3.Cross(a.axes[(i - 6) / 3], b.axes[(i - 6) % 3]);
+                if (l.sqrMagnitude > 1e-8f && Math.Abs(Dot(d, l)) > Radius(a, l) + Radius(b, l))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        static float Radius(Box b, Vector3 l)
+        {
+            return Math.Abs(Dot(b.axes[0], l)) * b.half.x + Math.Abs(Dot(b.axes[1], l)) * b.half.y + Math.Abs(Dot(b.axes[2], l)) * b.half.z;
+        }
+
+        static float Dot(Vector3 a, Vector3 b)
+        {
+            return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
         static bool IsUnder(Transform t, Transform root)
