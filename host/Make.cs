@@ -43,9 +43,9 @@ public static class Make
     /// <summary>
     /// An empty child named after the field of owner, its Transform wired into that field.
     /// </summary>
-    public static Transform Anchor(Component owner, string field, Transform parent = null)
+    public static Transform Anchor(Component owner, string field)
     {
-        Transform t = Child(parent != null ? parent : owner.transform, field).transform;
+        Transform t = Child(owner.transform, field).transform;
         GameHost.Wire(owner, field, t);
         return t;
     }
@@ -57,11 +57,9 @@ public static class Make
         return label;
     }
 
-    public static UIButton Button(Component owner, string field, Transform parent = null, bool active = true)
+    public static UIButton Button(Component owner, string field)
     {
-        UIButton button = Part<UIButton>(owner, field, parent, active);
-        button.gameObject.AddComponent<UISprite>();
-        return button;
+        return Part<UIButton>(owner, field);
     }
 
     public static UIToggle Toggle(Component owner, string field, int group, bool on)

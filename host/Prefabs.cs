@@ -94,9 +94,7 @@ public static class Prefabs
     static UIBase ToastMessage()
     {
         ToastMessagePanel p = Make.Panel<ToastMessagePanel>(null, false);
-        Make.Button(p, "m_btnBlack");
-        UIWidget container = Make.Part<UIWidget>(p, "m_container");
-        Make.Label(p, "m_subject", "", container.transform);
+        MessageParts(p, "m_btnBlack", "");
         Asset(p.gameObject, false);
         return p;
     }
@@ -104,13 +102,22 @@ public static class Prefabs
     static UIBase ItemMessage()
     {
         ItemMessagePanel p = Make.Panel<ItemMessagePanel>(null, false);
-        Make.Button(p, "m_btnTouch");
-        UIWidget container = Make.Part<UIWidget>(p, "m_container");
-        Make.Label(p, "m_subject", "NEW", container.transform);
-        Make.Label(p, "m_subject2", "", container.transform);
-        Make.Part<UITexture>(p, "m_tex", container.transform);
+        Transform container = MessageParts(p, "m_btnTouch", "NEW");
+        Make.Label(p, "m_subject2", "", container);
+        Make.Part<UITexture>(p, "m_tex", container);
         Asset(p.gameObject, false);
         return p;
+    }
+
+    /// <summary>
+    /// The full-screen button, and the container with the subject label.
+    /// </summary>
+    static Transform MessageParts(UIBase p, string button, string subject)
+    {
+        Make.Button(p, button);
+        Transform container = Make.Part<UIWidget>(p, "m_container").transform;
+        Make.Label(p, "m_subject", subject, container);
+        return container;
     }
 
     static UIBase ReviewConfirm()
@@ -149,11 +156,9 @@ public static class Prefabs
     static UIBase Tutorial()
     {
         TutorialPanel p = Make.Panel<TutorialPanel>(null, false);
-        Make.Button(p, "m_btnTouch");
         UIWidget container = Make.Part<UIWidget>(p, "m_container");
         Make.Part<UISprite>(p, "m_tuto1", container.transform, false);
         Make.Part<UISprite>(p, "m_tuto2", container.transform, false);
-        Make.Part<Animator>(p, "m_ani");
         Asset(p.gameObject, false);
         return p;
     }

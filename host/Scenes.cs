@@ -75,7 +75,8 @@ public static class Scenes
         GameHost.Wire(pm, "usePanelList", new List<UIBase>
         {
             Common(holder), LobbyBottom(holder), LobbyR(holder), Lobby3D(holder),
-            Thema(holder), Thema3D(holder), Vehicle(holder), Vehicle3D(holder),
+            Picker<ThemaPanel>(holder), Carousel<Thema3DPanel>(holder, Prefabs.ThemaForm),
+            Picker<VehiclePanel>(holder), Carousel<Vehicle3DPanel>(holder, Prefabs.VehicleForm),
             Record(holder), Option(holder), InGameHud(holder),
         });
 
@@ -83,7 +84,6 @@ public static class Scenes
         rm.m_obstaclePrefabs = new List<Obstacle>(Prefabs.Obstacles);
         GameHost.Wire(rm, "m_mainRoadMat", Prefabs.RoadMat);
         Road road = Make.Part<Road>(rm, "m_curRoad");
-        GameHost.Wire(road, "m_matList", new List<Material> { Prefabs.RoadMat });
         SplineBase spline = Make.Part<SplineBase>(road, "m_spline");
         spline.SetControlPoints(Loop(RoadLength / (2f * Mathf.PI)), null, true);
 
@@ -100,7 +100,6 @@ public static class Scenes
         Make.Part<ParticleSystem>(player, "m_ScoreEffect", null, false);
 
         CameraMan cameraMan = Make.Part<CameraMan>(gm, "m_cameraMan", guide.transform);
-        cameraMan.m_transform = cameraMan.transform;
         GameObject cam = Make.Child(cameraMan.transform, "Main Camera");
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0f, 2.5f, -6f);
@@ -155,8 +154,7 @@ public static class Scenes
         Make.Label(p, "m_bestDriveTime", "0 sec");
         Make.Label(p, "m_lastScore", "0");
         Make.Label(p, "m_lastDriveTime", "0 sec");
-        UISprite sequence = Make.Add<UISprite>(p.transform, "m_sequenceMF");
-        GameHost.Wire(p, "m_sequenceMF", sequence.gameObject.AddComponent<UISpriteAnimation>());
+        Make.Part<UISpriteAnimation>(p, "m_sequenceMF");
         Make.Button(p, "m_btnMFSequnce");
         Make.Part<Animator>(p, "m_ani");
         return p;
@@ -165,52 +163,34 @@ public static class Scenes
     static UIBase Lobby3D(Transform holder)
     {
         Lobby3DPanel p = Make.Panel<Lobby3DPanel>(holder, false);
-        Make.Anchor(p, "m_road");
         Make.Anchor(p, "m_vehicle");
         return p;
     }
 
-    static UIBase Thema(Transform holder)
+    /// <summary>
+    /// The road or bike picker's level label and lock.
+    /// </summary>
+    static UIBase Picker<T>(Transform holder) where T : UIBase
     {
-        ThemaPanel p = Make.Panel<ThemaPanel>(holder, false);
+        T p = Make.Panel<T>(holder, false);
         Make.Label(p, "m_level", "");
         Make.Part<UISprite>(p, "m_lock");
-        return p;
-    }
-
-    static UIBase Vehicle(Transform holder)
-    {
-        VehiclePanel p = Make.Panel<VehiclePanel>(holder, false);
-        Make.Label(p, "m_level", "");
-        Make.Part<UISprite>(p, "m_lock");
-        return p;
-    }
-
-    static UIBase Thema3D(Transform holder)
-    {
-        Thema3DPanel p = Make.Panel<Thema3DPanel>(holder, false);
-        Carousel(p);
-        GameHost.Wire(p, "m_scrollForm", Prefabs.ThemaForm);
-        return p;
-    }
-
-    static UIBase Vehicle3D(Transform holder)
-    {
-        Vehicle3DPanel p = Make.Panel<Vehicle3DPanel>(holder, false);
-        Carousel(p);
-        GameHost.Wire(p, "m_scrollForm", Prefabs.VehicleForm);
         return p;
     }
 
     /// <summary>
-    /// A scroll view (with its clipping UIPanel) holding the grid, which carries the centring script as in NGUI.
+    /// A scroll view (with its clipping UIPanel) holding the grid, which carries the centring script as in
+    /// NGUI; form is the prefab of its items.
     /// </summary>
-    static void Carousel(UIBase p)
+    static UIBase Carousel<T>(Transform holder, UIBase form) where T : UIBase
     {
+        T p = Make.Panel<T>(holder, false);
         UIScrollView view = Make.Part<UIScrollView>(p, "m_scrollView");
         view.gameObject.AddComponent<UIPanel>();
         UIGrid grid = Make.Part<UIGrid>(p, "m_grid", view.transform);
         GameHost.Wire(p, "m_CenterChild", grid.gameObject.AddComponent<UICenterOnChild>());
+        GameHost.Wire(p, "m_scrollForm", form);
+        return p;
     }
 
     static UIBase Record(Transform holder)

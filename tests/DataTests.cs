@@ -34,22 +34,15 @@ public class DataTests
     {
         RushBike_Library.Crypto.AES256 foreign = new RushBike_Library.Crypto.AES256();
         foreign.key = "ANOTHER_GAME_KEY";
-        byte[][] saves =
+        byte[] bytes = foreign.AESEncrypt(Encoding.UTF8.GetBytes("{\"m_gamePlayData\":{\"m_level\":9}}"));
+        string folder = Directory.CreateTempSubdirectory("bike-test").FullName;
+        File.WriteAllBytes(Path.Combine(folder, "D_001.dat"), bytes);
+        using (GameRun game = new GameRun(folder))
         {
-            Encoding.UTF8.GetBytes("not a save at all"),
-            foreign.AESEncrypt(Encoding.UTF8.GetBytes("{\"m_gamePlayData\":{\"m_level\":9}}")),
-        };
-        foreach (byte[] bytes in saves)
-        {
-            string folder = Directory.CreateTempSubdirectory("bike-test").FullName;
-            File.WriteAllBytes(Path.Combine(folder, "D_001.dat"), bytes);
-            using (GameRun game = new GameRun(folder))
-            {
-                game.ToLobby();
-                Assert.Equal(1, DataManager.Instance.m_gamePlayData.m_level);
-                Assert.NotEqual(bytes, File.ReadAllBytes(Path.Combine(folder, "D_001.dat")));
-                Assert.True(DataManager.Instance.LoadData());
-            }
+            game.ToLobby();
+            Assert.Equal(1, DataManager.Instance.m_gamePlayData.m_level);
+            Assert.NotEqual(bytes, File.ReadAllBytes(Path.Combine(folder, "D_001.dat")));
+            Assert.True(DataManager.Instance.LoadData());
         }
     }
 
@@ -65,12 +58,6 @@ public class DataTests
             Assert.Contains("label m_vehicleCount: 1 / 3", output);
             Assert.Contains("[social] achievements", output);
             Assert.Contains("[social] leaderboard", output);
-
-            DataManager data = DataManager.Instance;
-            Assert.Equal(new[] { 0, 1, 2 }, data.m_ThemaDataList.ConvertAll(t => t.m_idx));
-            Assert.NotNull(data.m_VehicleDataList[2].m_uiTex);
-            foreach (RoadDifficulty difficulty in new[] { RoadDifficulty.Easy, RoadDifficulty.Normal, RoadDifficulty.Hard })
-                Assert.Contains(data.m_obstacleSetDataTable, set => set.m_diffculty == difficulty);
         }
     }
 

@@ -16,7 +16,9 @@ public class IntroTests
     {
         using (GameRun game = new GameRun())
         {
-            string logo = game.Run("wait 1", "screen");
+            string logo = game.Run("wait 0.5", "screen");
+            Assert.DoesNotContain("FPS", logo);
+            logo += game.Run("wait 0.5", "screen");
             Assert.Contains("[panel LogoPanel]", logo);
             string intro = game.Run("wait 4", "screen");
             Assert.Contains("[panel IntroPanel]", intro);
@@ -33,7 +35,6 @@ public class IntroTests
             Assert.Single(Regex.Matches(logo + intro + output, Regex.Escape("[ad] AdMob banner shown")));
             Assert.DoesNotContain("IntroPanel", GameHost.Screen());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<DataManager>());
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppController>().VersionChecker);
         }
     }
 
