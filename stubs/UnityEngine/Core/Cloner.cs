@@ -9,22 +9,13 @@ namespace UnityEngine
     static class Cloner
     {
         static readonly Dictionary<Type, List<FieldInfo>> s_fields = new Dictionary<Type, List<FieldInfo>>();
-        static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         internal static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            if ((object)original == null || original.m_destroyed)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
             GameObject source = original as GameObject;
             if ((object)source == null && original is Component)
             {
                 source = ((Component)(Object)original).gameObject;
-            }
-            if ((object)source == null)
-            {
-                throw new ArgumentException("Only a GameObject or a Component can be instantiated here.");
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, null, map);
@@ -135,24 +126,7 @@ namespace UnityEngine
                 }
                 return true;
             }
-            if (value is Delegate || value is IDictionary)
-            {
-                return false;
-            }
             Type type = value.GetType();
-            if (value is Array)
-            {
-                Array source = (Array)value;
-                Array array = Array.CreateInstance(type.GetElementType(), source.Length);
-                for (int i = 0; i < source.Length; i++)
-                {
-                    object element;
-                    CopyValue(source.GetValue(i), map, out element);
-                    array.SetValue(element, i);
-                }
-                copy = array;
-                return true;
-            }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList list = (IList)Activator.CreateInstance(type);
@@ -163,11 +137,6 @@ namespace UnityEngine
                     list.Add(element);
                 }
                 copy = list;
-                return true;
-            }
-            if (type.IsDefined(typeof(SerializableAttribute), false))
-            {
-                copy = s_memberwiseClone.Invoke(value, null);
                 return true;
             }
             return false;

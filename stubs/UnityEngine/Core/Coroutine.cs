@@ -26,10 +26,6 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            if (routine == null)
-            {
-                throw new NullReferenceException("routine is null");
-            }
             GameObject go = owner.gameObject;
             if (owner.m_destroyed || !go.isLive || go.m_dying || !go.activeInHierarchy)
             {

@@ -1,5 +1,6 @@
 // Not a Unity API: the host's and the other stand-ins' handle on the stand-in engine
-// (scenes, the frame loop, lifecycle messages, destruction, prefabs and test reset).
+// (scenes, the frame loop with its trigger and Android plug-in steps, lifecycle messages,
+// destruction, prefabs and test reset).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -31,12 +32,7 @@ namespace UnityEngine
 
         public static void LoadScene(int buildIndex)
         {
-            Action builder;
-            if (!s_scenes.TryGetValue(buildIndex, out builder))
-            {
-                Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded: it is not registered");
-                return;
-            }
+            Action builder = s_scenes[buildIndex];
             foreach (GameObject go in s_objects.ToArray())
             {
                 if (go.isLive && (object)go.transform.m_parent == null && !go.m_kept)
@@ -56,11 +52,6 @@ namespace UnityEngine
 
         internal static AsyncOperation LoadSceneAsync(int buildIndex)
         {
-            if (!s_scenes.ContainsKey(buildIndex))
-            {
-                Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded: it is not registered");
-                return null;
-            }
             AsyncOperation op = new AsyncOperation();
             op.m_sceneIndex = buildIndex;
             s_sceneOps.Add(op);
@@ -79,6 +70,8 @@ namespace UnityEngine
                 }
             }
             SendAll("Update");
+            Triggers.Step();
+            AndroidPlugins.Step();
             if (AfterUpdate != null)
             {
                 foreach (Action handler in AfterUpdate.GetInvocationList())
@@ -135,6 +128,8 @@ namespace UnityEngine
             PermissionDenied = false;
             SkipNextAd = false;
             AdsShowing = 0;
+            Triggers.Reset();
+            AndroidPlugins.Reset();
             if (OnReset != null)
             {
                 OnReset();
@@ -278,22 +273,6 @@ namespace UnityEngine
             {
                 foreach (Component c in go.m_components.ToArray())
                 {
-                    Behaviour b = c as Behaviour;
-                    if ((object)b != null && b.m_onEnabled)
-                    {
-                        b.m_onEnabled = false;
-                        Send(b, "OnDisable");
-                    }
-                    if (b is MonoBehaviour)
-                    {
-                        Coroutine.Stop((MonoBehaviour)b, null, null);
-                    }
-                }
-            }
-            foreach (GameObject go in tree)
-            {
-                foreach (Component c in go.m_components.ToArray())
-                {
                     EndBehaviour(c);
                 }
             }
@@ -389,16 +368,6 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
-            int shown = 0;
-            foreach (string line in (e.StackTrace ?? "").Split('\n'))
-            {
-                string frame = line.Trim();
-                if (shown < 3 && frame.Length > 0 && !frame.Contains("System.Reflection.") && !frame.Contains("InvokeStub_"))
-                {
-                    Console.WriteLine("  " + frame);
-                    shown++;
-                }
-            }
         }
     }
 }

@@ -19,11 +19,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
             return Coroutine.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 

@@ -53,7 +53,7 @@ namespace UnityEngine
             }
             if ((object)go != null)
             {
-                go.transform.root.gameObject.m_kept = true;
+                go.m_kept = true;
             }
         }
 
@@ -64,10 +64,6 @@ namespace UnityEngine
                 if (!go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T)
-                {
-                    return (T)(Object)go;
                 }
                 foreach (Component c in go.m_components)
                 {

@@ -19,20 +19,7 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value, true); }
-        }
-
-        internal Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t.m_parent != null)
-                {
-                    t = t.m_parent;
-                }
-                return t;
-            }
+            set { SetParent(value); }
         }
 
         public int childCount { get { return m_children.Count; } }
@@ -49,11 +36,6 @@ namespace UnityEngine
 
         public void SetParent(Transform p)
         {
-            SetParent(p, true);
-        }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
             if (ReferenceEquals(p, m_parent))
             {
                 return;
@@ -62,12 +44,9 @@ namespace UnityEngine
             Quaternion rotation = this.rotation;
             Vector3 scale = lossyScale;
             Attach(p);
-            if (worldPositionStays)
-            {
-                this.position = position;
-                this.rotation = rotation;
-                m_localScale = (object)p == null ? scale : Divide(scale, p.lossyScale);
-            }
+            this.position = position;
+            this.rotation = rotation;
+            m_localScale = (object)p == null ? scale : Divide(scale, p.lossyScale);
             Engine.Refresh(m_gameObject);
         }
 

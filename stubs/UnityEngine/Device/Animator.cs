@@ -1,13 +1,10 @@
-// Stand-in for UnityEngine's Animator: no animation runs; Play records the state's name.
+// Stand-in for UnityEngine's Animator: no animation runs; Play does nothing.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        string m_stateName;
-
         public void Play(string stateName)
         {
-            m_stateName = stateName;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Camera: nothing is rendered; Camera.main finds the scene's camera.
+// Stand-in for UnityEngine's Camera: nothing is rendered; Camera.main finds the active camera tagged "MainCamera".
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -7,24 +7,15 @@ namespace UnityEngine
         {
             get
             {
-                Camera first = null;
                 foreach (GameObject go in Engine.AllObjects())
                 {
                     Camera camera = go.GetComponent<Camera>();
-                    if (camera == null)
-                    {
-                        continue;
-                    }
-                    if (go.tag == "MainCamera" && go.activeInHierarchy && camera.enabled)
+                    if (camera != null && go.tag == "MainCamera" && go.activeInHierarchy)
                     {
                         return camera;
                     }
-                    if (first == null)
-                    {
-                        first = camera;
-                    }
                 }
-                return first;
+                return null;
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's LayerMask: Unity's built-in layer names and the project's "UI3D".
+// Stand-in for UnityEngine's LayerMask: the layers the game asks for, "Default" and the project's "UI3D".
 namespace UnityEngine
 {
     public struct LayerMask
@@ -8,10 +8,6 @@ namespace UnityEngine
             switch (layerName)
             {
                 case "Default": return 0;
-                case "TransparentFX": return 1;
-                case "Ignore Raycast": return 2;
-                case "Water": return 4;
-                case "UI": return 5;
                 case "UI3D": return 8;
                 default: return -1;
             }

@@ -34,23 +34,16 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        Vector3 m_relativeForce;
-        Vector3 m_relativeTorque;
-
         public void AddRelativeForce(Vector3 force)
         {
-            m_relativeForce += force;
         }
 
         public void AddRelativeTorque(Vector3 torque)
         {
-            m_relativeTorque += torque;
         }
 
         public void Sleep()
         {
-            m_relativeForce = Vector3.zero;
-            m_relativeTorque = Vector3.zero;
         }
     }
 
@@ -130,15 +123,11 @@ namespace UnityEngine
                 for (int j = 0; j < s_boxes.Count; j++)
                 {
                     Box b = s_boxes[j];
-                    if (!a.collider.isTrigger && !b.collider.isTrigger)
+                    if (a.collider == b.collider || (!a.collider.isTrigger && !b.collider.isTrigger))
                     {
                         continue;
                     }
                     if (!Overlap(a, b))
-                    {
-                        continue;
-                    }
-                    if (IsUnder(b.collider.transform, a.collider.transform))
                     {
                         continue;
                     }
@@ -184,18 +173,6 @@ namespace UnityEngine
         static float Dot(Vector3 a, Vector3 b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
-        static bool IsUnder(Transform t, Transform root)
-        {
-            for (; t != null; t = t.parent)
-            {
-                if (t == root)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
     }
 }

@@ -57,10 +57,6 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (asset is T)
-            {
-                return (T)asset;
-            }
             GameObject go = asset as GameObject;
             if (go != null)
             {
@@ -84,18 +80,13 @@ namespace UnityEngine
             {
                 return null;
             }
-            string[] files = Directory.GetFiles(folder, name + ".*");
-            Array.Sort(files, StringComparer.Ordinal);
-            foreach (string file in files)
+            if (!Array.Exists(Directory.GetFiles(folder, name + ".*"), file => Path.GetFileNameWithoutExtension(file) == name))
             {
-                if (Path.GetFileNameWithoutExtension(file) == name)
-                {
-                    T asset = (T)Activator.CreateInstance(typeof(T), true);
-                    asset.name = name;
-                    return asset;
-                }
+                return null;
             }
-            return null;
+            T asset = (T)Activator.CreateInstance(typeof(T), true);
+            asset.name = name;
+            return asset;
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Texture and Texture2D: no image is drawn; a Texture2D holds RGB24
-// pixels, reads the blank (black) screen and encodes a real PNG.
+// Stand-in for UnityEngine's Texture and Texture2D: no image is drawn; a Texture2D holds black RGB24
+// pixels (ReadPixels leaves them so, the screen being blank) and encodes a real PNG.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -31,21 +31,6 @@ namespace UnityEngine
 
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            int x0 = Math.Max(0, (int)source.x);
-            int y0 = Math.Max(0, (int)source.y);
-            int x1 = Math.Min(Screen.width, (int)(source.x + source.width));
-            int y1 = Math.Min(Screen.height, (int)(source.y + source.height));
-            for (int y = y0; y < y1; y++)
-            {
-                int ty = destY + y - y0;
-                int tx0 = Math.Max(0, destX);
-                int tx1 = Math.Min(m_width, destX + x1 - x0);
-                if (ty < 0 || ty >= m_height || tx1 <= tx0)
-                {
-                    continue;
-                }
-                Array.Clear(m_pixels, (ty * m_width + tx0) * 3, (tx1 - tx0) * 3);
-            }
         }
 
         public void Apply()

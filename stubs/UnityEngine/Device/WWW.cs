@@ -32,11 +32,6 @@ namespace UnityEngine
             m_request = Task.Run(() => Get(target));
         }
 
-        public bool isDone
-        {
-            get { return m_isDone; }
-        }
-
         public string text
         {
             get { return m_isDone ? m_text : string.Empty; }
