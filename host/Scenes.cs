@@ -85,7 +85,7 @@ public static class Scenes
         Road road = Make.Part<Road>(rm, "m_curRoad");
         GameHost.Wire(road, "m_matList", new List<Material> { Prefabs.RoadMat });
         SplineBase spline = Make.Part<SplineBase>(road, "m_spline");
-        spline.SetControlPoints(Loop(RoadLength / (2f * Mathf.PI)), null, true);
+        spline.SetControlPoints(Loop(RoadLength / (2f * Mathf.PI)), true);
 
         ChangeMatColor colors = Make.Part<ChangeMatColor>(gm, "m_changeMatColor", r);
         GameHost.Wire(colors, "m_roadMatList", new List<Material> { Prefabs.RoadMat });

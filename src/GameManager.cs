@@ -43,14 +43,12 @@ public class GameManager : MonoSingleton<GameManager>
         for (int i = 0; i < dataMGR.m_VehicleDataList.Count; i++)
         {
             VehicleObject vehicle = Instantiate(Resources.Load<VehicleObject>(dataMGR.m_VehicleDataList[i].m_resPath));
-            vehicle.m_idx = dataMGR.m_VehicleDataList[i].m_idx;
             vehicle.gameObject.SetActive(false);
             m_vehiclePool.Add(vehicle);
         }
         for (int i = 0; i < dataMGR.m_ThemaDataList.Count; i++)
         {
             ThemaObject thema = Instantiate(Resources.Load<ThemaObject>(dataMGR.m_ThemaDataList[i].m_resPath));
-            thema.m_idx = dataMGR.m_ThemaDataList[i].m_idx;
             thema.gameObject.SetActive(false);
             m_themaPool.Add(thema);
         }
@@ -171,34 +169,25 @@ public class GameManager : MonoSingleton<GameManager>
         int newLevel = dataMGR.m_gamePlayData.m_level;
 
         // One popup for each bike and road that the new level unlocks; the queue starts after both checks.
-        AchievementManager.Instance.VehicleAchieve.CheckAchievement(newLevel, (result, levelCondition) =>
+        void EnqueueUnlocked<T>(AchievmentBase<int> achieve, List<T> dataList, System.Func<T, int> levelConditionOf) where T : class
         {
-            if (result != AchievementResult.Success || levelCondition <= oldLevel)
+            achieve.CheckAchievement(newLevel, (result, levelCondition) =>
             {
-                return;
-            }
-            foreach (VehicleData data in dataMGR.m_VehicleDataList)
-            {
-                if (data.m_levelCondition == levelCondition)
+                if (result != AchievementResult.Success || levelCondition <= oldLevel)
                 {
-                    EnqueueItemMessage(data);
+                    return;
                 }
-            }
-        });
-        AchievementManager.Instance.RoadAchieve.CheckAchievement(newLevel, (result, levelCondition) =>
-        {
-            if (result != AchievementResult.Success || levelCondition <= oldLevel)
-            {
-                return;
-            }
-            foreach (ThemaData data in dataMGR.m_ThemaDataList)
-            {
-                if (data.m_levelCondition == levelCondition)
+                foreach (T data in dataList)
                 {
-                    EnqueueItemMessage(data);
+                    if (levelConditionOf(data) == levelCondition)
+                    {
+                        EnqueueItemMessage(data);
+                    }
                 }
-            }
-        });
+            });
+        }
+        EnqueueUnlocked(AchievementManager.Instance.VehicleAchieve, dataMGR.m_VehicleDataList, data => data.m_levelCondition);
+        EnqueueUnlocked(AchievementManager.Instance.RoadAchieve, dataMGR.m_ThemaDataList, data => data.m_levelCondition);
         PanelManager.Instance.DequeueMessage();
 
         if (newLevel >= 3 && dataMGR.m_gamePlayData.m_isReview)

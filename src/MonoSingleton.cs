@@ -11,12 +11,6 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
             if (m_instance == null)
             {
                 m_instance = FindObjectOfType<T>();
-                if (m_instance == null)
-                {
-                    GameObject go = new GameObject(typeof(T).Name);
-                    m_instance = go.AddComponent<T>();
-                    DontDestroyOnLoad(go);
-                }
             }
             return m_instance;
         }

@@ -8,7 +8,7 @@ public class SoundManager : MonoSingleton<SoundManager>
     Dictionary<string, AudioClip> m_clips = new Dictionary<string, AudioClip>();
     bool m_isInit;
 
-    new void Awake()
+    void Awake()
     {
         base.Awake();
         m_bgmSource = gameObject.AddComponent<AudioSource>();
@@ -42,9 +42,6 @@ public class SoundManager : MonoSingleton<SoundManager>
         if (soundType == SoundType.Bgm)
         {
             m_bgmSource.clip = clip;
-            m_bgmSource.loop = playType == SoundPlayType.Full;
-            m_bgmSource.volume = volume;
-            m_bgmSource.pitch = pitch;
             if (!m_bgmSource.mute)
                 m_bgmSource.Play();
         }
@@ -52,7 +49,6 @@ public class SoundManager : MonoSingleton<SoundManager>
         {
             if (m_seSource.mute)
                 return;
-            m_seSource.pitch = pitch;
             m_seSource.PlayOneShot(clip, volume);
         }
     }

@@ -11,12 +11,10 @@ public class SwipeManager : MonoSingleton<SwipeManager>
     public bool Swipe { get; private set; }
     public bool SwipeLeft { get; private set; }
     public bool SwipeRight { get; private set; }
-    public bool SwipeUp { get; private set; }
-    public bool SwipeDown { get; private set; }
 
     void Update()
     {
-        Tap = Swipe = SwipeLeft = SwipeRight = SwipeUp = SwipeDown = false;
+        Tap = Swipe = SwipeLeft = SwipeRight = false;
 
         if (Input.GetMouseButtonDown(0))
         {
@@ -38,17 +36,12 @@ public class SwipeManager : MonoSingleton<SwipeManager>
                 SwipeRight = delta.x > 0f;
                 SwipeLeft = !SwipeRight;
             }
-            else
-            {
-                SwipeUp = delta.y > 0f;
-                SwipeDown = !SwipeUp;
-            }
         }
     }
 
     public void ResetAll()
     {
-        Tap = Swipe = SwipeLeft = SwipeRight = SwipeUp = SwipeDown = false;
+        Tap = Swipe = SwipeLeft = SwipeRight = false;
         m_isPressed = false;
     }
 }

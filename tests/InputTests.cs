@@ -15,7 +15,7 @@ public class InputTests
             game.Run("swipe right");
             Assert.True(swipe.Swipe && swipe.SwipeRight && !swipe.SwipeLeft && !swipe.Tap);
             game.Run("swipe down");
-            Assert.True(swipe.Swipe && swipe.SwipeDown && !swipe.SwipeUp);
+            Assert.True(swipe.Swipe && !swipe.SwipeLeft && !swipe.SwipeRight && !swipe.Tap);
             game.Run("wait 0.1");
             Assert.False(swipe.Swipe || swipe.Tap);
 

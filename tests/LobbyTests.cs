@@ -3,10 +3,11 @@ using Xunit;
 
 public class LobbyTests
 {
+    // The camera turns only about y, so its local rotation is a pure yaw.
     static float Yaw()
     {
-        float yaw = GameManager.Instance.m_cameraMan.transform.localRotation.eulerAngles.y;
-        return (float)System.Math.Round(yaw > 180f ? yaw - 360f : yaw);
+        Quaternion q = GameManager.Instance.m_cameraMan.transform.localRotation;
+        return (float)System.Math.Round(2.0 * System.Math.Atan2(q.y, q.w) * 180.0 / System.Math.PI);
     }
 
     [Fact]

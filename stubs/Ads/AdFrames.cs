@@ -9,7 +9,6 @@ internal static class AdFrames
     public const int Load = 30;
     public const int Watch = 120;
 
-    private static int s_frame;
     private static List<(int frame, Action action)> s_pending = new List<(int frame, Action action)>();
 
     static AdFrames()
@@ -20,14 +19,13 @@ internal static class AdFrames
 
     public static void After(int frames, Action action)
     {
-        s_pending.Add((s_frame + frames, action));
+        s_pending.Add((Time.frameCount + frames, action));
     }
 
     private static void Run()
     {
-        ++s_frame;
-        List<(int frame, Action action)> due = s_pending.FindAll(p => p.frame <= s_frame);
-        s_pending.RemoveAll(p => p.frame <= s_frame);
+        List<(int frame, Action action)> due = s_pending.FindAll(p => p.frame <= Time.frameCount);
+        s_pending.RemoveAll(p => p.frame <= Time.frameCount);
         foreach (var p in due)
         {
             p.action();

@@ -56,38 +56,28 @@ namespace GoogleMobileAds.Api
         public double Amount;
     }
 
-    public class RewardBasedVideoAd
+    // What the reward and interstitial ads share: an ad loads AdFrames.Load frames after its request
+    // (one load at a time), and Show prints its [ad] line, raises OnAdOpening and covers the game until
+    // the ad closes with OnAdClosed.
+    public abstract class FullScreenAd
     {
-        private static RewardBasedVideoAd s_instance;
+        private readonly string m_shownLine;
         private bool m_loading;
-        private bool m_loaded;
+        protected bool m_loaded;
+        protected bool m_destroyed;
 
-        static RewardBasedVideoAd()
+        protected FullScreenAd(string shownLine)
         {
-            Engine.OnReset += () => s_instance = null;
-        }
-
-        public static RewardBasedVideoAd Instance
-        {
-            get
-            {
-                if (null == s_instance)
-                {
-                    s_instance = new RewardBasedVideoAd();
-                }
-                return s_instance;
-            }
+            m_shownLine = shownLine;
         }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
         public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdStarted;
-        public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
 
-        public void LoadAd(AdRequest request, string adUnitId)
+        protected void Load()
         {
             if (m_loading || m_loaded)
             {
@@ -97,57 +87,6 @@ namespace GoogleMobileAds.Api
             AdFrames.After(AdFrames.Load, () =>
             {
                 m_loading = false;
-                m_loaded = true;
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            });
-        }
-
-        public bool IsLoaded()
-        {
-            return m_loaded;
-        }
-
-        public void Show()
-        {
-            if (!m_loaded)
-            {
-                return;
-            }
-            m_loaded = false;
-            bool skip = AdFrames.TakeSkip();
-            Console.WriteLine("[ad] AdMob reward shown");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdStarted?.Invoke(this, EventArgs.Empty);
-            AdFrames.Cover(() =>
-            {
-                if (!skip)
-                {
-                    OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-                }
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
-        }
-    }
-
-    public class InterstitialAd
-    {
-        private bool m_loaded;
-        private bool m_destroyed;
-
-        public InterstitialAd(string adUnitId)
-        {
-        }
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
-
-        public void LoadAd(AdRequest request)
-        {
-            AdFrames.After(AdFrames.Load, () =>
-            {
                 if (!m_destroyed)
                 {
                     m_loaded = true;
@@ -168,10 +107,83 @@ namespace GoogleMobileAds.Api
                 return;
             }
             m_loaded = false;
-            AdFrames.TakeSkip();
-            Console.WriteLine("[ad] AdMob video shown");
+            bool skip = AdFrames.TakeSkip();
+            Console.WriteLine(m_shownLine);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            AdFrames.Cover(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            Opened();
+            AdFrames.Cover(() =>
+            {
+                Closing(skip);
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        protected virtual void Opened()
+        {
+        }
+
+        protected virtual void Closing(bool skipped)
+        {
+        }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
+    {
+        private static RewardBasedVideoAd s_instance;
+
+        static RewardBasedVideoAd()
+        {
+            Engine.OnReset += () => s_instance = null;
+        }
+
+        private RewardBasedVideoAd() : base("[ad] AdMob reward shown")
+        {
+        }
+
+        public static RewardBasedVideoAd Instance
+        {
+            get
+            {
+                if (null == s_instance)
+                {
+                    s_instance = new RewardBasedVideoAd();
+                }
+                return s_instance;
+            }
+        }
+
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            Load();
+        }
+
+        protected override void Opened()
+        {
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+        }
+
+        // A skipped ad closes without a reward.
+        protected override void Closing(bool skipped)
+        {
+            if (!skipped)
+            {
+                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            }
+        }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base("[ad] AdMob video shown")
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Load();
         }
 
         public void Destroy()

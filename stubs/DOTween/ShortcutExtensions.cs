@@ -5,9 +5,9 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static int DOKill(this Transform target)
+        public static void DOKill(this Transform target)
         {
-            return Tweener.Kill(target);
+            Tweener.Kill(target);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)

@@ -53,18 +53,13 @@ namespace DG.Tweening
             return this;
         }
 
-        internal static int Kill(Transform target)
+        internal static void Kill(Transform target)
         {
-            int count = 0;
             for (int i = s_tweens.Count - 1; i >= 0; i--)
             {
                 if (ReferenceEquals(s_tweens[i].m_target, target))
-                {
                     s_tweens[i].Drop();
-                    count++;
-                }
             }
-            return count;
         }
 
         static void StepAll()

@@ -12,7 +12,6 @@ public class TweenAlpha : UITweener
         UIRect rect = go.GetComponent<UIRect>();
         comp.from = rect != null ? rect.alpha : 1f;
         comp.to = alpha;
-        comp.FinishIfInstant();
         return comp;
     }
 

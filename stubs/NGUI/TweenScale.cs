@@ -11,7 +11,6 @@ public class TweenScale : UITweener
         TweenScale comp = Begin<TweenScale>(go, duration, 0f);
         comp.from = go.transform.localScale;
         comp.to = scale;
-        comp.FinishIfInstant();
         return comp;
     }
 

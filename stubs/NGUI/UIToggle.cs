@@ -1,13 +1,11 @@
 // Stand-in for NGUI's UIToggle: an on/off switch; turning one of a group on turns the others of that
-// group off, and each toggle that changes runs its onChange list with UIToggle.current set to it.
+// group off, and each toggle that changes runs its onChange list.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
     static readonly List<UIToggle> s_list = new List<UIToggle>();
-
-    public static UIToggle current;
 
     public int group;
     public bool startsActive;
@@ -20,7 +18,6 @@ public class UIToggle : MonoBehaviour
         Engine.OnReset += delegate
         {
             s_list.Clear();
-            current = null;
         };
     }
 
@@ -40,10 +37,7 @@ public class UIToggle : MonoBehaviour
                 }
             }
             m_value = value;
-            UIToggle before = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = before;
         }
     }
 

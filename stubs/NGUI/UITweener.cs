@@ -14,7 +14,6 @@ public abstract class UITweener : MonoBehaviour
     public enum Style
     {
         Once,
-        Loop,
         PingPong,
     }
 
@@ -54,14 +53,6 @@ public abstract class UITweener : MonoBehaviour
         return comp;
     }
 
-    protected void FinishIfInstant()
-    {
-        if (duration > 0f)
-            return;
-        OnUpdate(1f);
-        enabled = false;
-    }
-
     void Update()
     {
         m_time += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -77,9 +68,7 @@ public abstract class UITweener : MonoBehaviour
             EventDelegate.Execute(finished);
             return;
         }
-        if (style == Style.Loop)
-            t -= Mathf.FloorToInt(t);
-        else if (style == Style.PingPong)
+        if (style == Style.PingPong)
         {
             t -= 2 * Mathf.FloorToInt(t / 2f);
             if (t > 1f)

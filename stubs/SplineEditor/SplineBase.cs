@@ -1,7 +1,7 @@
 // Stand-in for the spline editor plug-in's SplineBase: control points in local space forming
-// CurveCount cubic Bezier curves (3 * CurveCount + 1 points), with a twist angle at each curve end;
+// CurveCount cubic Bezier curves (3 * CurveCount + 1 points), without twist (GetTwist is always 0);
 // points, velocities and directions come out in world space, t running from 0 to 1 over all curves.
-// The host fills it with SetControlPoints (twists: one per curve end, CurveCount + 1 of them, or null).
+// The host fills it with SetControlPoints.
 using UnityEngine;
 
 namespace Battlehub.SplineEditor
@@ -10,8 +10,6 @@ namespace Battlehub.SplineEditor
     {
         [SerializeField]
         Vector3[] m_points = new Vector3[0];
-        [SerializeField]
-        float[] m_twists = new float[0];
         [SerializeField]
         bool m_loop;
 
@@ -30,10 +28,9 @@ namespace Battlehub.SplineEditor
             get { return (m_points.Length - 1) / 3; }
         }
 
-        public void SetControlPoints(Vector3[] points, float[] twists, bool loop)
+        public void SetControlPoints(Vector3[] points, bool loop)
         {
             m_points = points;
-            m_twists = twists ?? new float[(points.Length - 1) / 3 + 1];
             m_loop = loop;
         }
 
@@ -67,8 +64,7 @@ namespace Battlehub.SplineEditor
 
         public float GetTwist(float t)
         {
-            int curve = ToCurve(ref t) / 3;
-            return Mathf.LerpUnclamped(m_twists[curve], m_twists[curve + 1], t);
+            return 0f;
         }
 
         // Turns t over the whole spline into the first control point of its curve and t within it.

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's AudioClip and AudioSource: no sound; Play and PlayOneShot print
-// `[sound] play NAME` (not while muted), Stop prints `[sound] stop NAME` when it was playing.
+// `[sound] play NAME` (mute is only kept: SoundManager checks it before playing), Stop prints
+// `[sound] stop NAME` when it was playing.
 using System;
 
 namespace UnityEngine
@@ -11,9 +12,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
-        public float pitch = 1f;
         public bool mute;
         string m_playing;
 
@@ -29,15 +27,12 @@ namespace UnityEngine
                 return;
             }
             m_playing = clip.name;
-            if (!mute)
-            {
-                Console.WriteLine("[sound] play " + clip.name);
-            }
+            Console.WriteLine("[sound] play " + clip.name);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
-            if (clip != null && !mute)
+            if (clip != null)
             {
                 Console.WriteLine("[sound] play " + clip.name);
             }
