@@ -85,7 +85,7 @@ public static class Scenes
         GameHost.Wire(rm, "m_mainRoadMat", Prefabs.RoadMat);
         Road road = Make.Part<Road>(rm, "m_curRoad");
         SplineBase spline = Make.Part<SplineBase>(road, "m_spline");
-        spline.SetControlPoints(Loop(RoadLength / (2f * Mathf.PI)), null, true);
+        spline.SetControlPoints(Loop(RoadLength / (2f * Mathf.PI)), true);
 
         ChangeMatColor colors = Make.Part<ChangeMatColor>(gm, "m_changeMatColor", r);
         GameHost.Wire(colors, "m_roadMatList", new List<Material> { Prefabs.RoadMat });
