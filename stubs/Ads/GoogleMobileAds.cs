@@ -61,15 +61,9 @@ namespace GoogleMobileAds.Api
     // the ad closes with OnAdClosed.
     public abstract class FullScreenAd
     {
-        private readonly string m_shownLine;
         private bool m_loading;
         protected bool m_loaded;
         protected bool m_destroyed;
-
-        protected FullScreenAd(string shownLine)
-        {
-            m_shownLine = shownLine;
-        }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
@@ -100,7 +94,7 @@ namespace GoogleMobileAds.Api
             return m_loaded;
         }
 
-        public void Show()
+        protected void Show(string line, Action opened, Action<bool> closing)
         {
             if (!m_loaded)
             {
@@ -108,22 +102,14 @@ namespace GoogleMobileAds.Api
             }
             m_loaded = false;
             bool skip = AdFrames.TakeSkip();
-            Console.WriteLine(m_shownLine);
+            Console.WriteLine(line);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            Opened();
+            opened();
             AdFrames.Cover(() =>
             {
-                Closing(skip);
+                closing(skip);
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
-        }
-
-        protected virtual void Opened()
-        {
-        }
-
-        protected virtual void Closing(bool skipped)
-        {
         }
     }
 
@@ -134,10 +120,6 @@ namespace GoogleMobileAds.Api
         static RewardBasedVideoAd()
         {
             Engine.OnReset += () => s_instance = null;
-        }
-
-        private RewardBasedVideoAd() : base("[ad] AdMob reward shown")
-        {
         }
 
         public static RewardBasedVideoAd Instance
@@ -160,30 +142,33 @@ namespace GoogleMobileAds.Api
             Load();
         }
 
-        protected override void Opened()
-        {
-            OnAdStarted?.Invoke(this, EventArgs.Empty);
-        }
-
         // A skipped ad closes without a reward.
-        protected override void Closing(bool skipped)
+        public void Show()
         {
-            if (!skipped)
+            Show("[ad] AdMob reward shown", () => OnAdStarted?.Invoke(this, EventArgs.Empty), skipped =>
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-            }
+                if (!skipped)
+                {
+                    OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+                }
+            });
         }
     }
 
     public class InterstitialAd : FullScreenAd
     {
-        public InterstitialAd(string adUnitId) : base("[ad] AdMob video shown")
+        public InterstitialAd(string adUnitId)
         {
         }
 
         public void LoadAd(AdRequest request)
         {
             Load();
+        }
+
+        public void Show()
+        {
+            Show("[ad] AdMob video shown", () => { }, skipped => { });
         }
 
         public void Destroy()

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's PlayerPrefs: int values kept in PlayerPrefs.json in the save folder,
-// written at each change and read again whenever the save folder changes.
+// read on first use after the engine starts and written at each change.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -8,34 +8,27 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static string s_folder;
         static Dictionary<string, int> s_values;
 
         static PlayerPrefs()
         {
-            Engine.OnReset += () => s_folder = null;
+            Engine.OnReset += () => s_values = null;
         }
 
         static string FilePath
         {
-            get { return Path.Combine(s_folder, "PlayerPrefs.json"); }
+            get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); }
         }
 
         static Dictionary<string, int> Values
         {
             get
             {
-                string folder = Application.persistentDataPath;
-                if (folder != s_folder)
+                if (s_values == null)
                 {
-                    s_folder = folder;
                     s_values = File.Exists(FilePath)
                         ? JsonConvert.DeserializeObject<Dictionary<string, int>>(File.ReadAllText(FilePath))
-                        : null;
-                    if (s_values == null)
-                    {
-                        s_values = new Dictionary<string, int>();
-                    }
+                        : new Dictionary<string, int>();
                 }
                 return s_values;
             }
