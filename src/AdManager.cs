@@ -304,6 +304,6 @@ public class AdManager : MonoSingleton<AdManager>
             return;
         }
 
-        blockGameObject.SetActive(false);
+        blockGameObject.SetActive(active);
     }
 }

@@ -157,6 +157,7 @@ public class AppController : MonoSingleton<AppController>
             Image.Apply();
 
             byte[] bytes = Image.EncodeToPNG();            
+            Destroy(Image);
             // Overwrites the previous screenshot at the same path.
             File.WriteAllBytes(destination, bytes);
         }

@@ -50,9 +50,8 @@ public class ClientVersionChecker : MonoBehaviour
                 yield break;
             }
 
-            // Assumes at least 30 characters follow the marker; a shorter page throws inside the
-            // coroutine and callback never runs.
-            string versionWords = www.text.Substring(indexS, 30);
+            // Up to 30 characters after the marker hold the version.
+            string versionWords = www.text.Substring(indexS, Math.Min(30, www.text.Length - indexS));
 
             
             string version = Application.version;
@@ -63,6 +62,11 @@ public class ClientVersionChecker : MonoBehaviour
             // The extra -2 trims one character after '>' and before '<' beyond the tag bounds; the
             // result is trimmed before comparison.
             int subNum = indexEnd - indexE - 2;
+            if (0 > subNum)
+            {
+                callback();
+                yield break;
+            }
 
             string onlineVersion = versionWords.Substring(indexE + 1, subNum);
 

@@ -271,8 +271,7 @@ public class DataManager : MonoSingleton<DataManager>
         GameManager gmInst = GameManager.Instance;
         if(gmInst.m_IngameScore > 0)
         {
-            // A new best also becomes the last score; the score is only reported when it is not a
-            // new best.
+            // A new best also becomes the last score; the best score is reported either way.
             if (DataManager.Instance.m_gamePlayData.m_bestScore < gmInst.m_IngameScore)
             {
                 DataManager.Instance.m_gamePlayData.m_bestScore = gmInst.m_IngameScore;
@@ -281,9 +280,8 @@ public class DataManager : MonoSingleton<DataManager>
             else
             {                
                 DataManager.Instance.m_gamePlayData.m_lastScore = gmInst.m_IngameScore;
-                
-                SocialManager.Instance.m_social.ReportScore(DataManager.Instance.m_gamePlayData.m_bestScore);
             }
+            SocialManager.Instance.m_social.ReportScore(DataManager.Instance.m_gamePlayData.m_bestScore);
             DataManager.Instance.m_gamePlayData.m_totalScore += gmInst.m_IngameScore;
         }
         

@@ -249,8 +249,7 @@ public static class G_Debug
 	}
 
 	/// <summary>
-	/// Assert is sent on as an error here, while the array and format versions below print nothing
-	/// for Assert.
+	/// Assert is sent on as an error, here and in the array and format versions below.
 	/// </summary>
 	private static void Log_Normal(LogType type, Enum category, object message, UnityEngine.Object context = null)
 	{
@@ -295,9 +294,8 @@ public static class G_Debug
 									  break;
 
 			case LogType.Error		:
-			case LogType.Exception	: if(context == null) Debug.LogError(log); else Debug.LogError(log, context);
-									  break;
 			case LogType.Assert		:
+			case LogType.Exception	: if(context == null) Debug.LogError(log); else Debug.LogError(log, context);
 									  break;
 		}
 	}
@@ -323,10 +321,8 @@ public static class G_Debug
 									  break;
 
 			case LogType.Error		:
-			case LogType.Exception	: if(context == null) Debug.LogErrorFormat(log, args); else Debug.LogErrorFormat(context, log, args);
-									  break;
-
 			case LogType.Assert		:
+			case LogType.Exception	: if(context == null) Debug.LogErrorFormat(log, args); else Debug.LogErrorFormat(context, log, args);
 									  break;
 		}
 	}

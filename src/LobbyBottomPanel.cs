@@ -44,6 +44,7 @@ public class LobbyBottomPanel : UIBase
 
             m_ani.Play("OnEnable");
 
+            m_ActivePanelList.Clear();
             m_ActivePanelList.Add(PanelManager.Instance.GetPanel<LobbyRPanel>(true));
             m_ActivePanelList.Add(PanelManager.Instance.GetPanel<Lobby3DPanel>(true));
         };

@@ -18,8 +18,8 @@ public class RoadAchievement : AchievmentBase<int>
 
     public override void CheckAchievement(int lv, Action<AchievementResult, int> result)
     {
-        // Every entry at or below lv reports Success, in list order. Fail is reported after the
-        // loop in every case, and no entry is removed.
+        // Every entry at or below lv reports Success, in list order, and is removed. Fail is
+        // reported only when no entry was reached.
         for (int i = 0; i < m_achievementList.Count; ++i)
         {
             if (m_achievementList[i] <= lv)
@@ -27,6 +27,9 @@ public class RoadAchievement : AchievmentBase<int>
                 result(AchievementResult.Success, m_achievementList[i]);
             }
         }
-        result(AchievementResult.Fail, 0);
+        if (m_achievementList.RemoveAll(levelCondition => levelCondition <= lv) == 0)
+        {
+            result(AchievementResult.Fail, 0);
+        }
     }
 }

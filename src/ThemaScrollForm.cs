@@ -37,6 +37,8 @@ public class ThemaScrollForm : UIBase
     }
    }
   }
+  if (!m_thema)
+   return;
   // 자식 Transform으로 테마 삽입
   m_thema.m_transform.SetParent(m_container);
   // Local transform is reset so the theme sits centered in its slot at unit scale.

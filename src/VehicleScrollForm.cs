@@ -23,6 +23,8 @@ public class VehicleScrollForm : UIBase
   // changed while away.
   OnEnableEvent += () =>
   {
+   if (!m_vehicle)
+    return;
    // Layer is set on the root and all children so the UI camera renders the whole model.
    int layer = LayerMask.NameToLayer("UI3D");
    m_vehicle.gameObject.layer = layer;
@@ -57,6 +59,8 @@ public class VehicleScrollForm : UIBase
     }
    }
   }
+  if (!m_vehicle)
+   return;
   int layer = LayerMask.NameToLayer("UI3D");
   m_vehicle.gameObject.layer = layer;
   NGUITools.SetChildLayer(m_vehicle.transform, layer);

@@ -23,6 +23,8 @@ public class DebugTests
             G_Debug.SetPrefix(G_Debug.F_DebugType.Default, true);
             G_Debug.LogWarning(G_Debug.F_DebugType.Default, "careful");
             G_Debug.LogFormat(G_Debug.F_DebugType.Default, "{0} laps", 3);
+            G_Debug.LogAssertion("lap ", 4);
+            G_Debug.LogAssertionFormat("{0} laps", 5);
 
             Assert.Equal(new[]
             {
@@ -30,6 +32,8 @@ public class DebugTests
                 "▷ plain",
                 "Warning: <color=#ff0000>▷ [Default] careful</color>",
                 "▷ [Default] 3 laps",
+                "Error: ▷ [Default] lap 4",
+                "Error: ▷ [Default] 5 laps",
             }, output.ToString().TrimEnd('\n').Split('\n'));
         }
         finally

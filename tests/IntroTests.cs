@@ -75,6 +75,7 @@ public class IntroTests
             }
         }
         int requests = 0;
+        string text = "<div itemprop=\"softwareVersion\"> 2.0 </div> and the rest of the page";
         Thread server = new Thread(() =>
         {
             try
@@ -83,7 +84,7 @@ public class IntroTests
                 {
                     HttpListenerContext context = store.GetContext();
                     Interlocked.Increment(ref requests);
-                    byte[] page = System.Text.Encoding.UTF8.GetBytes("<div itemprop=\"softwareVersion\"> 2.0 </div> and the rest of the page");
+                    byte[] page = System.Text.Encoding.UTF8.GetBytes(text);
                     context.Response.OutputStream.Write(page, 0, page.Length);
                     context.Response.Close();
                 }
@@ -116,7 +117,13 @@ public class IntroTests
                 Assert.Contains("[panel LobbyBottomPanel]", output);
                 Assert.DoesNotContain("Update notice", output);
             }
-            Assert.Equal(2, requests);
+            // A page that ends within 30 characters of the marker, with no closing tag.
+            text = "<div itemprop=\"softwareVersion\"> 3.0";
+            using (GameRun shortPage = new GameRun())
+            {
+                Assert.Contains("[panel LobbyBottomPanel]", shortPage.Run("wait 12", "screen"));
+            }
+            Assert.Equal(3, requests);
         }
         finally
         {

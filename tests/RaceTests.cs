@@ -41,7 +41,7 @@ public class RaceTests
             Assert.Equal(score.ToString(), Label(result, "m_labelLastScore"));
             Assert.Equal(seconds, Label(result, "m_labelLastTime"));
 
-            game.Run("click m_btnHome", "wait 2");
+            Assert.Contains("[social] report score " + score + " ", game.Run("click m_btnHome", "wait 2"));
             string lobby = GameHost.Screen();
             Assert.Contains("[panel LobbyBottomPanel]", lobby);
             Assert.DoesNotContain("ResultPanel", lobby);

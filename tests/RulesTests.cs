@@ -67,6 +67,24 @@ public class RulesTests
         }
     }
 
+    [Fact]
+    public void RoadUnlocksReportEachReachedLevelOnceAndFailOnlyWhenNoneIsNew()
+    {
+        using (var game = new GameRun())
+        {
+            game.Run("wait 1");
+            var achievement = new RoadAchievement();
+            var results = new List<string>();
+            achievement.Init();
+            foreach (int lv in new[] { 1, 1, 30 })
+            {
+                achievement.CheckAchievement(lv, (result, value) => results.Add(result + " " + value));
+            }
+            // The roads unlock at levels 1, 2 and 3, checked from the highest.
+            Assert.Equal(new[] { "Success 1", "Fail 0", "Success 3", "Success 2" }, results);
+        }
+    }
+
     class FloatEq : IEqualityComparer<float>
     {
         public bool Equals(float a, float b) { return System.Math.Abs(a - b) < 1e-5f; }
