@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
-/// Level and experience rules (GameFormula) and the score achievements' rules.
+/// Level and experience rules (GameFormula) and the achievements' rules.
 /// </summary>
 public class RulesTests
 {
