@@ -11,11 +11,11 @@ public class CameraMan : MonoBehaviour
     System.Action m_cameraAction;
     private void Start()
     {
-        if (!MonoSingleton<GameManager>.Instance.m_player)
+        if (!GameManager.Instance.m_player)
             return;
 
-        m_player = MonoSingleton<GameManager>.Instance.m_player;
-        m_playerGuide = MonoSingleton<GameManager>.Instance.m_playerGuide;
+        m_player = GameManager.Instance.m_player;
+        m_playerGuide = GameManager.Instance.m_playerGuide;
         m_transform = transform;
         m_camera = Camera.main;
 
@@ -91,7 +91,7 @@ public class CameraMan : MonoBehaviour
         m_transform.DOLocalRotate(new Vector3(-8, 0f, 0), 0.3f).SetEase(Ease.OutQuad).OnComplete(
         delegate { m_transform.DOLocalRotate(new Vector3(0f, 0f, 0), 0.5f).SetEase(Ease.OutQuad).SetDelay(0.2f); });
 
-        base.transform.DOLocalMoveZ(-1.0f, 0.3f).SetEase(Ease.OutQuad).OnComplete(
+        transform.DOLocalMoveZ(-1.0f, 0.3f).SetEase(Ease.OutQuad).OnComplete(
         delegate { m_transform.DOLocalMoveZ(0f, 0.5f).SetEase(Ease.OutQuad).SetDelay(0.1f); });
     }
     public void ShakeCamera()

@@ -61,7 +61,7 @@ public class InGamePanel : UIBase
         // The button is wired once in Awake, so re-enabling the panel does not add a second
         // handler.
         m_btnPause.onClick.Add(new EventDelegate(ClickBtnPause));
-        AM = MonoSingleton<AchievementManager>.Instance;
+        AM = AchievementManager.Instance;
         // The banner and both particles are hidden on enable and on disable, so a banner from the
         // last run never carries into the next.
         OnEnableEvent += () =>
@@ -82,10 +82,10 @@ public class InGamePanel : UIBase
     {
         // Pause opens only while the player is alive; taps during death or other states are
         // ignored.
-        E_PlayerState playerState = MonoSingleton<GameManager>.Instance.m_player.State;
+        E_PlayerState playerState = GameManager.Instance.m_player.State;
         if (playerState != E_PlayerState.Alive)
             return;
-        MonoSingleton<PanelManager>.Instance.GetPanel<PausePopUpPanel>(true);
+        PanelManager.Instance.GetPanel<PausePopUpPanel>(true);
 
 
     }
@@ -150,15 +150,15 @@ public class InGamePanel : UIBase
     void Update()
     {
         // Nothing updates outside GamePlay, so the last score and time stay on screen.
-        if (MonoSingleton<GameManager>.Instance.m_gameState != GameState.GamePlay)
+        if (GameManager.Instance.m_gameState != GameState.GamePlay)
             return;
         //현재 인게임점수
-        SetScoreLabel(MonoSingleton<GameManager>.Instance.m_IngameScore);
+        SetScoreLabel(GameManager.Instance.m_IngameScore);
 
         //스코어 업적 확인
         AM.ScoreAchieve.CheckAchievement
             (
-            MonoSingleton<GameManager>.Instance.m_IngameScore, //업적달성여부비교조건
+            GameManager.Instance.m_IngameScore, //업적달성여부비교조건
             (AchievementResult eResult, int result) =>
             {
                 // 해당 조건을 달성 하였을 시 액션 정의
@@ -195,7 +195,7 @@ public class InGamePanel : UIBase
         //스코어 최고기록 업적 확인
         AM.BestScoreAchive.CheckAchievement
             (
-            MonoSingleton<GameManager>.Instance.m_IngameScore, //업적달성여부비교조건
+            GameManager.Instance.m_IngameScore, //업적달성여부비교조건
             (AchievementResult eResult, int result) =>
             {
                 // 해당 조건을 달성 하였을 시 액션 정의
@@ -226,12 +226,12 @@ public class InGamePanel : UIBase
             );
 
         //현재 인게임 시간
-        SetTimeRecord(MonoSingleton<GameManager>.Instance.Timer.ElapsedTime);
+        SetTimeRecord(GameManager.Instance.Timer.ElapsedTime);
 
         //시간 업적 확인
         AM.TimeAchieve.CheckAchievement
                     (
-                    MonoSingleton<GameManager>.Instance.Timer.ElapsedTime, //업적달성여부비교조건
+                    GameManager.Instance.Timer.ElapsedTime, //업적달성여부비교조건
                     (AchievementResult eResult, float result) =>
                     {
                         // 해당 조건을 달성 하였을 시 액션 정의
@@ -265,7 +265,7 @@ public class InGamePanel : UIBase
         //시간 베스트 업적 확인
         AM.BestTimeAchive.CheckAchievement
                     (
-                    MonoSingleton<GameManager>.Instance.Timer.ElapsedTime, //업적달성여부비교조건
+                    GameManager.Instance.Timer.ElapsedTime, //업적달성여부비교조건
                     (AchievementResult eResult, float result) =>
                     {
                         // 해당 조건을 달성 하였을 시 액션 정의

@@ -85,7 +85,7 @@ public class IntroPanel : UIBase
             () =>
             {
                 // The permission check begins only after the title fade-in has finished.
-                MonoSingleton<AndroidNativeManager>.Instance.AndroidPerMissionCheck(CheckPerMissionAndroid);
+                AndroidNativeManager.Instance.AndroidPerMissionCheck(CheckPerMissionAndroid);
             }));
     }
 
@@ -107,13 +107,13 @@ public class IntroPanel : UIBase
     IEnumerator CoAskPermission()
     {
         yield return m_permissionWFS;
-        MonoSingleton<AndroidNativeManager>.Instance.AndroidPerMissionCheck(CheckPerMissionAndroid);
+        AndroidNativeManager.Instance.AndroidPerMissionCheck(CheckPerMissionAndroid);
         
     }
 
     void checkVersion()
     {
-        MonoSingleton<AppController>.Instance.VersionChecker.check(m_confirmPanel, () =>
+        AppController.Instance.VersionChecker.check(m_confirmPanel, () =>
         {
             StartCoroutine(coVersionCheckCallback());
         });
@@ -124,9 +124,9 @@ public class IntroPanel : UIBase
     /// </summary>
     IEnumerator coVersionCheckCallback()
     {
-        MonoSingleton<SocialManager>.Instance.m_social.SignIn();
+        SocialManager.Instance.m_social.SignIn();
        
-        MonoSingleton<SoundManager>.Instance.Play("Main_BGM_3", SoundType.Bgm, SoundPlayType.Full, 0.5f, 1.0f);
+        SoundManager.Instance.Play("Main_BGM_3", SoundType.Bgm, SoundPlayType.Full, 0.5f, 1.0f);
 
         while (true)
         {
@@ -137,7 +137,7 @@ public class IntroPanel : UIBase
             {
                 // Loading starts only after the bar passes 0.7; the loop then breaks and the
                 // callbacks drive the rest.
-                MonoSingleton<CustomSceneManager>.Instance.StartScene(E_Scene.InGame, (AsyncOperation a)=>
+                CustomSceneManager.Instance.StartScene(E_Scene.InGame, (AsyncOperation a)=>
                 {
                     if (m_progress.value >= 1f)
                     {
@@ -148,7 +148,7 @@ public class IntroPanel : UIBase
                             IsAsync = true;
                             TweenAlpha.Begin(m_black.gameObject, 0.3f, 1f, 0.3f).SetOnFinished(new EventDelegate(() => 
                             {
-                                MonoSingleton<CustomSceneManager>.Instance.AsyncScene.allowSceneActivation = true;
+                                CustomSceneManager.Instance.AsyncScene.allowSceneActivation = true;
                             }));
                         }
                     }
@@ -164,15 +164,15 @@ public class IntroPanel : UIBase
                 {
                     // Keeps the lobby bar hidden until the black cover has faded out, then shows
                     // it.
-                    MonoSingleton<PanelManager>.Instance.GetPanel<LobbyBottomPanel>(false);
-                    CommonPanel cp = MonoSingleton<PanelManager>.Instance.GetPanel<CommonPanel>();
+                    PanelManager.Instance.GetPanel<LobbyBottomPanel>(false);
+                    CommonPanel cp = PanelManager.Instance.GetPanel<CommonPanel>();
                     cp.Black.gameObject.SetActive(true);
                     cp.Black.alpha = 1f;
                     TweenAlpha tween = TweenAlpha.Begin(cp.Black.gameObject, 0.3f, 0, 0.3f);
                     tween.SetOnFinished(new EventDelegate(() => 
                     {
                         cp.Black.gameObject.SetActive(false);
-                        MonoSingleton<PanelManager>.Instance.GetPanel<LobbyBottomPanel>(true);
+                        PanelManager.Instance.GetPanel<LobbyBottomPanel>(true);
                     }));
                 });
                 break;

@@ -84,7 +84,7 @@ public class ItemMessagePanel : UIBase
         // message.
         OnDisableEvent += () =>
         {
-            MonoSingleton<PanelManager>.Instance.DequeueMessage();
+            PanelManager.Instance.DequeueMessage();
         };
 
     }

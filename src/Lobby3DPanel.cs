@@ -41,14 +41,14 @@ public class Lobby3DPanel : UIBase
         {
             // Finds the pooled bike that matches the saved index; if none matches, nothing
             // changes.
-            for (int i = 0; i < MonoSingleton<GameManager>.Instance.m_vehiclePool.Count; i++)
+            for (int i = 0; i < GameManager.Instance.m_vehiclePool.Count; i++)
             {
-                if (MonoSingleton<DataManager>.Instance.m_gamePlayData.m_curVehicleIDX ==
-                    MonoSingleton<GameManager>.Instance.m_vehiclePool[i].m_idx)
+                if (DataManager.Instance.m_gamePlayData.m_curVehicleIDX ==
+                    GameManager.Instance.m_vehiclePool[i].m_idx)
                 {
-                    VehicleObject vehicle = MonoSingleton<GameManager>.Instance.m_vehiclePool[i];
+                    VehicleObject vehicle = GameManager.Instance.m_vehiclePool[i];
                     // The shown bike also becomes the player's vehicle.
-                    MonoSingleton<GameManager>.Instance.m_player.Vehicle = vehicle;
+                    GameManager.Instance.m_player.Vehicle = vehicle;
                     vehicle.m_transform.SetParent(m_vehicle);
 
                     int uiLayer = LayerMask.NameToLayer("UI3D");
@@ -67,14 +67,14 @@ public class Lobby3DPanel : UIBase
                     break;
                 }
             }
-            for (int i = 0; i < MonoSingleton<GameManager>.Instance.m_themaPool.Count; ++i)
+            for (int i = 0; i < GameManager.Instance.m_themaPool.Count; ++i)
             {
-                if (MonoSingleton<DataManager>.Instance.m_gamePlayData.m_curThemaIDX ==
-                    MonoSingleton<GameManager>.Instance.m_themaPool[i].m_idx)
+                if (DataManager.Instance.m_gamePlayData.m_curThemaIDX ==
+                    GameManager.Instance.m_themaPool[i].m_idx)
                 {
                     // Sets the shared road material, so every road using it shows the selected
                     // road's texture.
-                    MonoSingleton<RoadManager>.Instance.MainRoadMat.SetTexture(Shader.PropertyToID("_MainTex"), MonoSingleton<GameManager>.Instance.m_themaPool[i].Tex);
+                    RoadManager.Instance.MainRoadMat.SetTexture(Shader.PropertyToID("_MainTex"), GameManager.Instance.m_themaPool[i].Tex);
                     break;
                 }
             }

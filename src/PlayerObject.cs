@@ -217,7 +217,7 @@ public class PlayerObject : MonoBehaviour
             // too, so a UI press is not also read as a tap or swipe.
             if (UICamera.Raycast(Input.mousePosition))
             {
-                MonoSingleton<SwipeManager>.Instance.ResetAll();
+                SwipeManager.Instance.ResetAll();
                 isPauseClick = true;
                 return;
             }
@@ -231,7 +231,7 @@ public class PlayerObject : MonoBehaviour
             isPauseClick = false;
             return;
         }
-        SwipeManager l_swipeMGR = MonoSingleton<SwipeManager>.Instance;
+        SwipeManager l_swipeMGR = SwipeManager.Instance;
         // A swipe and a tap in the same frame are both handled; the tap's lane move replaces the
         // slide tweens.
         if (l_swipeMGR.Swipe)

@@ -46,18 +46,18 @@ public class ResultPanel : UIBase
 
     // Every third finished game plays a video ad, and the counter is reset to zero whether or not
     // the ad is shown.
-    if (MonoSingleton<GameManager>.Instance.m_curGamePlayCount >= 3)
+    if (GameManager.Instance.m_curGamePlayCount >= 3)
     {
-     AdManager.eResult adResult = MonoSingleton<AdManager>.Instance.showPackage(eAdType.Video, (eCallBackResult result, eAdCom comthpe) =>
+     AdManager.eResult adResult = AdManager.Instance.showPackage(eAdType.Video, (eCallBackResult result, eAdCom comthpe) =>
      {
      });
 
-     MonoSingleton<GameManager>.Instance.m_curGamePlayCount = 0;
+     GameManager.Instance.m_curGamePlayCount = 0;
     }
 
-    m_labelLastScore.text = MonoSingleton<GameManager>.Instance.m_IngameScore.ToString();
+    m_labelLastScore.text = GameManager.Instance.m_IngameScore.ToString();
 
-    float time = MonoSingleton<GameManager>.Instance.Timer.ElapsedTime;
+    float time = GameManager.Instance.Timer.ElapsedTime;
     m_labelLastTime.text = string.Format("{0} sec", (int)time);
 
     m_ani.Play("OnEnable");
@@ -66,20 +66,20 @@ public class ResultPanel : UIBase
   // 버튼에 클릭 이벤트 함수 연결
   m_btnRevive.onClick.Add(new EventDelegate(() =>
   {
-   MonoSingleton<SoundManager>.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
+   SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
 
 
    //이벤트 보상형 광고 쇼우
-   AdManager.eResult adResult = MonoSingleton<AdManager>.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom comthpe) =>
+   AdManager.eResult adResult = AdManager.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom comthpe) =>
    {
     // The touch blocker is released in the callback whatever the result, so a skipped or failed ad
     // still gives input back.
-    MonoSingleton<PanelManager>.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
+    PanelManager.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
 
     if (eCallBackResult.Done == result)
     {
      // Continuing is granted only when the reward ad reports success.
-     MonoSingleton<GameManager>.Instance.ContinueRace();
+     GameManager.Instance.ContinueRace();
     }
    });
   }));
@@ -87,19 +87,19 @@ public class ResultPanel : UIBase
   //경험치 버튼 클릭
   m_btnExp.onClick.Add(new EventDelegate(() =>
   {
-	  MonoSingleton<SoundManager>.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
+	  SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
 
 	  
 	  //이벤트 보상형 광고 쇼우
-	  AdManager.eResult adResult = MonoSingleton<AdManager>.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom comthpe) =>
+	  AdManager.eResult adResult = AdManager.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom comthpe) =>
 	  {
-		  MonoSingleton<PanelManager>.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
+		  PanelManager.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
 
 		  if (eCallBackResult.Done == result)
 		  {
 			  // Bonus experience ends the race with the EXP type, and only after a successful
 			  // reward ad.
-			  MonoSingleton<GameManager>.Instance.EndRace(EndRaceType.EXP);
+			  GameManager.Instance.EndRace(EndRaceType.EXP);
 		  }
 	  });
   }));
@@ -107,16 +107,16 @@ public class ResultPanel : UIBase
   // 공유하기
   m_btnShare.onClick.Add(new EventDelegate(() =>
   {
-   MonoSingleton<SoundManager>.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
-   MonoSingleton<AppController>.Instance.OpenImageShare();
+   SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
+   AppController.Instance.OpenImageShare();
   }));
   // 메뉴로
   m_btnHome.onClick.Add(new EventDelegate(ClickBtnHome));
   // 다시하기
   m_btnRetry.onClick.Add(new EventDelegate(() =>
   {
-   MonoSingleton<SoundManager>.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
-   MonoSingleton<GameManager>.Instance.StartRace();
+   SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
+   GameManager.Instance.StartRace();
   }));
 
  }
@@ -126,7 +126,7 @@ public class ResultPanel : UIBase
  /// </summary>
  public void ClickBtnHome()
  {
-  MonoSingleton<SoundManager>.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
-  MonoSingleton<GameManager>.Instance.EndRace(EndRaceType.CLEAR);
+  SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut);
+  GameManager.Instance.EndRace(EndRaceType.CLEAR);
  }
 }

@@ -35,7 +35,7 @@ public class Thema3DPanel : UIBase
    return;
   if (!m_scrollForm)
    return;
-  DataManager dataManager = MonoSingleton<DataManager>.Instance;
+  DataManager dataManager = DataManager.Instance;
   // One form per theme entry, in data order, so a list index matches the carousel position.
   for (int i = 0; i < dataManager.m_ThemaDataList.Count; i++)
   {

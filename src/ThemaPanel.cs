@@ -18,7 +18,7 @@ public class ThemaPanel : UIBase
  public override int Depth { get { return m_panel.depth; } set { m_panel.depth = value; } }
  void Awake()
  {
-  m_3dPanel = MonoSingleton<PanelManager>.Instance.GetPanel<Thema3DPanel>();
+  m_3dPanel = PanelManager.Instance.GetPanel<Thema3DPanel>();
   if (!m_3dPanel)
    return;
   OnEnableEvent += () =>
@@ -27,13 +27,13 @@ public class ThemaPanel : UIBase
     return;
    m_3dPanel.gameObject.SetActive(true);
 
-   DataManager dataManager = MonoSingleton<DataManager>.Instance;
+   DataManager dataManager = DataManager.Instance;
    // m_centerIdx starts as a theme id but is later used as a list index in CoUpdate, so the two
    // must line up for swipes to land on the right form.
    m_centerIdx = dataManager.m_gamePlayData.m_curThemaIDX;
    // The loop is bounded by the theme pool size but indexes m_formList, so both lists need at
    // least the same length.
-   for (int i = 0; i < MonoSingleton<GameManager>.Instance.m_themaPool.Count; i++)
+   for (int i = 0; i < GameManager.Instance.m_themaPool.Count; i++)
    {
     if (m_centerIdx == m_3dPanel.m_formList[i].ThemaData.m_idx)
     {
@@ -86,7 +86,7 @@ public class ThemaPanel : UIBase
    // selected.
    m_centerIdx = form.ThemaData.m_idx;
    if (form.ThemaData.m_isGetThema)
-    MonoSingleton<DataManager>.Instance.m_gamePlayData.m_curThemaIDX = form.ThemaData.m_idx;
+    DataManager.Instance.m_gamePlayData.m_curThemaIDX = form.ThemaData.m_idx;
   };
  }
 
@@ -104,13 +104,13 @@ public class ThemaPanel : UIBase
  {
   while (true)
   {
-   if (MonoSingleton<SwipeManager>.Instance.Swipe)
+   if (SwipeManager.Instance.Swipe)
    {
-    if (MonoSingleton<SwipeManager>.Instance.SwipeLeft || MonoSingleton<SwipeManager>.Instance.SwipeRight)
+    if (SwipeManager.Instance.SwipeLeft || SwipeManager.Instance.SwipeRight)
     {
-     if (MonoSingleton<SwipeManager>.Instance.SwipeLeft)
+     if (SwipeManager.Instance.SwipeLeft)
       m_centerIdx += 1;
-     if (MonoSingleton<SwipeManager>.Instance.SwipeRight)
+     if (SwipeManager.Instance.SwipeRight)
       m_centerIdx -= 1;
 
      if (m_centerIdx > m_3dPanel.m_formList.Count - 1)
@@ -118,7 +118,7 @@ public class ThemaPanel : UIBase
      if (m_centerIdx < 0)
       m_centerIdx = 0;
      m_3dPanel.CenterChild.CenterOn(m_3dPanel.m_formList[m_centerIdx].transform);
-     MonoSingleton<SoundManager>.Instance.Play("scroll_click", SoundType.SE, SoundPlayType.Cut);
+     SoundManager.Instance.Play("scroll_click", SoundType.SE, SoundPlayType.Cut);
     }
    }
    yield return null;

@@ -21,7 +21,7 @@ public class ThemaScrollForm : UIBase
  {
   m_themaData = data;
 
-  List<ThemaObject> re = MonoSingleton<GameManager>.Instance.m_themaPool;
+  List<ThemaObject> re = GameManager.Instance.m_themaPool;
   // With an empty or missing pool only the data is stored and no object is attached.
   if (re == null || re.Count < 1)
    return;

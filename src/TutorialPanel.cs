@@ -64,7 +64,7 @@ public class TutorialPanel : UIBase
   {
    if (m_tutorialCount <= 0)
    {
-    MonoSingleton<DataManager>.Instance.m_gamePlayData.m_isTutorial = false;
+    DataManager.Instance.m_gamePlayData.m_isTutorial = false;
 
    }
    m_tuto1.gameObject.SetActive(false);

@@ -36,7 +36,7 @@ public class Vehicle3DPanel : UIBase
    return;
   if (!m_scrollForm)
    return;
-  DataManager dataManager = MonoSingleton<DataManager>.Instance;
+  DataManager dataManager = DataManager.Instance;
   // One form per vehicle entry in data order, so a list index matches the carousel position.
   for (int i = 0; i < dataManager.m_VehicleDataList.Count; i++)
   {

@@ -18,7 +18,7 @@ public class VehiclePanel : UIBase
  public override int Depth { get { return m_panel.depth; } set { m_panel.depth = value; } }
  void Awake()
  {
-  m_3dPanel = MonoSingleton<PanelManager>.Instance.GetPanel<Vehicle3DPanel>();
+  m_3dPanel = PanelManager.Instance.GetPanel<Vehicle3DPanel>();
   if (!m_3dPanel)
    return;
   OnEnableEvent += () =>
@@ -27,13 +27,13 @@ public class VehiclePanel : UIBase
     return;
    m_3dPanel.gameObject.SetActive(true);
 
-   DataManager dataManager = MonoSingleton<DataManager>.Instance;
+   DataManager dataManager = DataManager.Instance;
    // m_centerIdx starts as a vehicle id but CoUpdate uses it as a list index, so ids and positions
    // must line up.
    m_centerIdx = dataManager.m_gamePlayData.m_curVehicleIDX;
    // Bounded by the vehicle pool size but indexes m_formList, so both lists need at least the same
    // length.
-   for (int i = 0; i < MonoSingleton<GameManager>.Instance.m_vehiclePool.Count; i++)
+   for (int i = 0; i < GameManager.Instance.m_vehiclePool.Count; i++)
    {
     if (m_centerIdx == m_3dPanel.m_formList[i].VehicleData.m_idx)
     {
@@ -87,7 +87,7 @@ public class VehiclePanel : UIBase
    // chosen.
    m_centerIdx = form.VehicleData.m_idx;
    if (form.VehicleData.m_isGetVehicle)
-    MonoSingleton<DataManager>.Instance.m_gamePlayData.m_curVehicleIDX = m_centerIdx;
+    DataManager.Instance.m_gamePlayData.m_curVehicleIDX = m_centerIdx;
   };
  }
 
@@ -105,13 +105,13 @@ public class VehiclePanel : UIBase
  {
   while (true)
   {
-   if (MonoSingleton<SwipeManager>.Instance.Swipe)
+   if (SwipeManager.Instance.Swipe)
    {
-    if (MonoSingleton<SwipeManager>.Instance.SwipeLeft || MonoSingleton<SwipeManager>.Instance.SwipeRight)
+    if (SwipeManager.Instance.SwipeLeft || SwipeManager.Instance.SwipeRight)
     {
-     if (MonoSingleton<SwipeManager>.Instance.SwipeLeft)
+     if (SwipeManager.Instance.SwipeLeft)
       m_centerIdx += 1;
-     else if (MonoSingleton<SwipeManager>.Instance.SwipeRight)
+     else if (SwipeManager.Instance.SwipeRight)
       m_centerIdx -= 1;
 
      if (m_centerIdx > m_3dPanel.m_formList.Count - 1)
@@ -119,7 +119,7 @@ public class VehiclePanel : UIBase
      if (m_centerIdx < 0)
       m_centerIdx = 0;
      m_3dPanel.CenterChild.CenterOn(m_3dPanel.m_formList[m_centerIdx].transform);
-     MonoSingleton<SoundManager>.Instance.Play("scroll_click", SoundType.SE, SoundPlayType.Cut);
+     SoundManager.Instance.Play("scroll_click", SoundType.SE, SoundPlayType.Cut);
     }
    }
 

@@ -43,7 +43,7 @@ public class VehicleScrollForm : UIBase
  {
   m_vehicleData = data;
 
-  List<VehicleObject> re = MonoSingleton<GameManager>.Instance.m_vehiclePool;
+  List<VehicleObject> re = GameManager.Instance.m_vehiclePool;
   // With an empty or missing pool only the data is stored and no vehicle is attached.
   if (re == null || re.Count < 1)
    return;
