@@ -263,8 +263,6 @@ public class AdManager : MonoSingleton<AdManager>
     {
     }
 
-    private static Action<AdCom.eCallBackResult, AdCom.eAdCom> si;
-
     public void destroyContents()
     {
         clearCallBack();

@@ -87,11 +87,11 @@ public class LobbyBottomPanel : UIBase
         {
             if (m_toggleStart.value)
             {
-                var obj = TweenAlpha.Begin(m_toggleStart.gameObject, 0.2f, 1f);
+                TweenAlpha.Begin(m_toggleStart.gameObject, 0.2f, 1f);
             }
             else
             {
-                var obj = TweenAlpha.Begin(m_toggleStart.gameObject, 0.2f, 0.5f);
+                TweenAlpha.Begin(m_toggleStart.gameObject, 0.2f, 0.5f);
             }
         }));
 
@@ -102,7 +102,7 @@ public class LobbyBottomPanel : UIBase
             // as they are.
             if (m_curMenuType == LobbyMenuType.Thema)
             {
-                var obj = TweenAlpha.Begin(m_toggleThema.gameObject, 0.2f, 0.5f);
+                TweenAlpha.Begin(m_toggleThema.gameObject, 0.2f, 0.5f);
                 return;
             }
 
@@ -113,7 +113,7 @@ public class LobbyBottomPanel : UIBase
 
             // The animator is stopped so it does not overwrite the alpha tween below.
             m_ani.enabled = false;
-            var pass = TweenAlpha.Begin(m_toggleThema.gameObject, 0.2f, 1f);
+            TweenAlpha.Begin(m_toggleThema.gameObject, 0.2f, 1f);
 
             m_curMenuType = LobbyMenuType.Thema;
 
@@ -128,7 +128,7 @@ public class LobbyBottomPanel : UIBase
             SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut, 1f, 1f);
             if (m_curMenuType == LobbyMenuType.Vehicle)
             {
-                var obj = TweenAlpha.Begin(m_toggleVehicle.gameObject, 0.2f, 0.5f);
+                TweenAlpha.Begin(m_toggleVehicle.gameObject, 0.2f, 0.5f);
                 return;
             }
 
@@ -136,7 +136,7 @@ public class LobbyBottomPanel : UIBase
                 return;
 
             m_ani.enabled = false;
-            var pass = TweenAlpha.Begin(m_toggleVehicle.gameObject, 0.2f, 1f);
+            TweenAlpha.Begin(m_toggleVehicle.gameObject, 0.2f, 1f);
 
             m_curMenuType = LobbyMenuType.Vehicle;
 
@@ -151,7 +151,7 @@ public class LobbyBottomPanel : UIBase
             SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut, 1f, 1f);
             if (m_curMenuType == LobbyMenuType.Record)
             {
-                var obj = TweenAlpha.Begin(m_toggleRecord.gameObject, 0.2f, 0.5f);
+                TweenAlpha.Begin(m_toggleRecord.gameObject, 0.2f, 0.5f);
                 return;
             }
 
@@ -159,7 +159,7 @@ public class LobbyBottomPanel : UIBase
                 return;
 
             m_ani.enabled = false;
-            var pass = TweenAlpha.Begin(m_toggleRecord.gameObject, 0.2f, 1f);
+            TweenAlpha.Begin(m_toggleRecord.gameObject, 0.2f, 1f);
 
             m_curMenuType = LobbyMenuType.Record;
 
@@ -174,7 +174,7 @@ public class LobbyBottomPanel : UIBase
             SoundManager.Instance.Play("nomal_click", SoundType.SE, SoundPlayType.Cut, 1f, 1f);
             if (m_curMenuType == LobbyMenuType.Option)
             {
-                var obj = TweenAlpha.Begin(m_toggleOption.gameObject, 0.2f, 0.5f);
+                TweenAlpha.Begin(m_toggleOption.gameObject, 0.2f, 0.5f);
                 return;
             }
 
@@ -182,7 +182,7 @@ public class LobbyBottomPanel : UIBase
                 return;
 
             m_ani.enabled = false;
-            var pass = TweenAlpha.Begin(m_toggleOption.gameObject, 0.2f, 1f);
+            TweenAlpha.Begin(m_toggleOption.gameObject, 0.2f, 1f);
 
             m_curMenuType = LobbyMenuType.Option;
 
