@@ -87,12 +87,12 @@ public static class G_Debug
 		return (variable & (1UL << 0)) == (1UL << 0);
 	}
 	// Flag 검색 => HasFlag
-	private static bool HasFlag(this UInt64 variable01, Enum variable02, out UInt64 number02)
+	private static bool HasFlag(this UInt64 flags, Enum category, out UInt64 number)
 	{
 		// A category of None gives 0, and x & 0 == 0 always holds, so None is never filtered out.
-		number02 = variable02 == null ? 0UL : Convert.ToUInt64(variable02);
+		number = category == null ? 0UL : Convert.ToUInt64(category);
 		// Ex) 0010100 '20' => 00(1)0(1)00
-		return (variable01 & number02) == number02;
+		return (flags & number) == number;
 	}
 
 	public static void AddFlag(Enum variable)

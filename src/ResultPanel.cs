@@ -48,7 +48,7 @@ public class ResultPanel : UIBase
     // the ad is shown.
     if (GameManager.Instance.m_curGamePlayCount >= 3)
     {
-     AdManager.Instance.showPackage(eAdType.Video, (eCallBackResult result, eAdCom comthpe) =>
+     AdManager.Instance.showPackage(eAdType.Video, (eCallBackResult result, eAdCom adCom) =>
      {
      });
 
@@ -70,7 +70,7 @@ public class ResultPanel : UIBase
 
 
    //이벤트 보상형 광고 쇼우
-   AdManager.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom comthpe) =>
+   AdManager.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom adCom) =>
    {
     // The touch blocker is released in the callback whatever the result, so a skipped or failed ad
     // still gives input back.
@@ -91,7 +91,7 @@ public class ResultPanel : UIBase
 
 	  
 	  //이벤트 보상형 광고 쇼우
-	  AdManager.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom comthpe) =>
+	  AdManager.Instance.showPackage(eAdType.Reward, (eCallBackResult result, eAdCom adCom) =>
 	  {
 		  PanelManager.Instance.GetPanel<CommonPanel>().SetActiveNoneTouchArea(false);
 

@@ -21,18 +21,18 @@ public class ThemaScrollForm : UIBase
  {
   m_themaData = data;
 
-  List<ThemaObject> re = GameManager.Instance.m_themaPool;
+  List<ThemaObject> pool = GameManager.Instance.m_themaPool;
   // With an empty or missing pool only the data is stored and no object is attached.
-  if (re == null || re.Count < 1)
+  if (pool == null || pool.Count < 1)
    return;
   // The pool is searched only once; later calls reuse the theme already found.
   if (!m_thema)
   {
-   for (int i = 0; i < re.Count; i++)
+   for (int i = 0; i < pool.Count; i++)
    {
-    if (re[i].m_idx == m_themaData.m_idx)
+    if (pool[i].m_idx == m_themaData.m_idx)
     {
-     m_thema = re[i];
+     m_thema = pool[i];
      break;
     }
    }

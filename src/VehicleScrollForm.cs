@@ -43,18 +43,18 @@ public class VehicleScrollForm : UIBase
  {
   m_vehicleData = data;
 
-  List<VehicleObject> re = GameManager.Instance.m_vehiclePool;
+  List<VehicleObject> pool = GameManager.Instance.m_vehiclePool;
   // With an empty or missing pool only the data is stored and no vehicle is attached.
-  if (re == null || re.Count < 1)
+  if (pool == null || pool.Count < 1)
    return;
   // The pool is searched only once; later calls reuse the vehicle already found.
   if (!m_vehicle)
   {
-   for (int i = 0; i < re.Count; i++)
+   for (int i = 0; i < pool.Count; i++)
    {
-    if (re[i].m_idx == m_vehicleData.m_idx)
+    if (pool[i].m_idx == m_vehicleData.m_idx)
     {
-     m_vehicle = re[i];
+     m_vehicle = pool[i];
      break;
     }
    }
