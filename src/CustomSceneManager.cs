@@ -20,7 +20,7 @@ public class CustomSceneManager : MonoSingleton<CustomSceneManager>
     /// Loading is tracked by the progress callback being set; passing a null evLoad makes the
     /// loader skip straight to evStart.
     /// </summary>
-    public bool IsSceneLoading { get { return (null != UpdateLoadingSceneEvent ? true : false); } }
+    public bool IsSceneLoading { get { return null != UpdateLoadingSceneEvent; } }
 
     AsyncOperation m_asyncScene;
     public AsyncOperation AsyncScene { get { return m_asyncScene; } }

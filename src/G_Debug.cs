@@ -311,7 +311,7 @@ public static class G_Debug
 
 		// The colour tag and marker wrap the format string before formatting, so braces in the
 		// category name or marker would be read as format items.
-		string log = Get_Message(GetColor(Type, number), GetName(category), (object)format);
+		string log = Get_Message(GetColor(Type, number), GetName(category), format);
 
 		switch(Type) {
 			case LogType.Log		: if(context == null) Debug.LogFormat(log, args); else Debug.LogFormat(context, log, args);

@@ -212,7 +212,7 @@ public class InGamePanel : UIBase
                     m_labelOver.gameObject.SetActive(true);
                     m_overParticle.gameObject.SetActive(true);
                     m_sbOver.Remove(0, m_sbOver.Length);
-                    m_sbOver.AppendFormat("Best Score Renew !");
+                    m_sbOver.Append("Best Score Renew !");
                     m_labelOver.text = m_sbOver.ToString();
                     TweenAlpha tweenAlpha = TweenAlpha.Begin(m_labelOver.gameObject, 0.2f, 0f, 0f);
                     tweenAlpha.ignoreTimeScale = false;
@@ -282,7 +282,7 @@ public class InGamePanel : UIBase
                             m_labelOver.gameObject.SetActive(true);
                             m_overParticle.gameObject.SetActive(true);
                             m_sbOver.Remove(0, m_sbOver.Length);
-                            m_sbOver.AppendFormat("Best Time !");
+                            m_sbOver.Append("Best Time !");
                             m_labelOver.text = m_sbOver.ToString();
                             TweenAlpha tweenAlpha = TweenAlpha.Begin(m_labelOver.gameObject, 0.2f, 0f, 0f);
                             tweenAlpha.ignoreTimeScale = false;

@@ -108,14 +108,14 @@ public class ItemMessagePanel : UIBase
             var d = data as VehicleData;
             m_tex.mainTexture = d.m_uiTex;
             m_tex.MakePixelPerfect();
-            m_subject2.text = string.Format("You get new motobike!!");
+            m_subject2.text = "You get new motobike!!";
         }
         if (data is ThemaData)
         {
             var d = data as ThemaData;
             m_tex.mainTexture = d.m_uiTex;
             m_tex.MakePixelPerfect();
-            m_subject2.text = string.Format("You get new Road!!");
+            m_subject2.text = "You get new Road!!";
         }
 
     }

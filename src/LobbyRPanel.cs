@@ -59,10 +59,10 @@ public class LobbyRPanel : UIBase
 
             float bestDriveTime = m_DM.m_gamePlayData.m_bestDriveTime;
             // Drive time is cut down to whole seconds, not rounded: 12.9 shows as "12 sec".
-            m_bestDriveTime.text = string.Format($"{(int)bestDriveTime} sec");
+            m_bestDriveTime.text = $"{(int)bestDriveTime} sec";
 
             float lastDriveTime = m_DM.m_gamePlayData.m_lastDriveTime;
-            m_lastDriveTime.text = string.Format($"{(int)lastDriveTime} sec");
+            m_lastDriveTime.text = $"{(int)lastDriveTime} sec";
         };
 
         OnFinishedEvent += delegate

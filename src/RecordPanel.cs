@@ -36,16 +36,16 @@ public class RecordPanel : UIBase
         // The figures are refreshed on every enable, so they always come from the current data.
         OnEnableEvent += delegate
         {
-            m_playCount.text = string.Format($"{m_DM.m_gamePlayData.m_gamePlayCount}");
-            m_totalScore.text = string.Format($"{m_DM.m_gamePlayData.m_totalScore}");
-            m_bestScore.text = string.Format($"{m_DM.m_gamePlayData.m_bestScore}");
+            m_playCount.text = $"{m_DM.m_gamePlayData.m_gamePlayCount}";
+            m_totalScore.text = $"{m_DM.m_gamePlayData.m_totalScore}";
+            m_bestScore.text = $"{m_DM.m_gamePlayData.m_bestScore}";
             float bestDriveTime = m_DM.m_gamePlayData.m_bestDriveTime;
             // The seconds value is truncated toward zero, so 59.99 shows as "59 sec".
-            m_bestDriveTime.text = string.Format($"{(int)bestDriveTime} sec");
+            m_bestDriveTime.text = $"{(int)bestDriveTime} sec";
 
             // This is shown as unlocked count over total count, for example "3 / 8".
-            m_themaCount.text = string.Format($"{m_DM.GetActiveThemaCount()} / {m_DM.m_ThemaDataList.Count}");
-            m_vehicleCount.text = string.Format($"{m_DM.GetActiveVehicleCount()} / {m_DM.m_VehicleDataList.Count}");
+            m_themaCount.text = $"{m_DM.GetActiveThemaCount()} / {m_DM.m_ThemaDataList.Count}";
+            m_vehicleCount.text = $"{m_DM.GetActiveVehicleCount()} / {m_DM.m_VehicleDataList.Count}";
         };
 
         m_btnAchivement.onClick.Add(new EventDelegate(delegate
