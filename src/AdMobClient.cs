@@ -34,8 +34,7 @@ public class AdMobClient : AdCom
     {
 #if USE_ADMOB
         // Initialize the Google Mobile Ads SDK.
-        string appId = m_googleAppId;
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(m_googleAppId);
         m_reward = RewardBasedVideoAd.Instance;
 
         // Called when an ad request has successfully loaded.
@@ -118,10 +117,9 @@ public class AdMobClient : AdCom
     //-------------------------------------------------------------------------
     private void requestBanner()
     {
-        string adUnitId = m_googleBannerUnitId;
         if( this.m_bannerView != null )  this.m_bannerView.Destroy();
         // Create a full-width banner, 50 high, at the bottom of the screen.
-        this.m_bannerView = new BannerView( adUnitId, new AdSize( AdSize.FullWidth, 50 ), AdPosition.Bottom );
+        this.m_bannerView = new BannerView( m_googleBannerUnitId, new AdSize( AdSize.FullWidth, 50 ), AdPosition.Bottom );
 
         // Called when an ad request has successfully loaded.
         m_bannerView.OnAdLoaded += HandleAdLoaded;
@@ -143,11 +141,10 @@ public class AdMobClient : AdCom
     //-------------------------------------------------------------------------
     protected override void requestVideo()
     {
-        string adUnitId = m_googleVideoUnitId;
         if( this.m_video != null ) this.m_video.Destroy();
 
         // Create an interstitial.
-        this.m_video = new InterstitialAd( adUnitId );
+        this.m_video = new InterstitialAd( m_googleVideoUnitId );
 
         // Called when an ad request has successfully loaded.
         m_video.OnAdLoaded += HandleVideoLoaded;
@@ -169,13 +166,11 @@ public class AdMobClient : AdCom
     //-------------------------------------------------------------------------
     protected override void requestReward()
     {
-        string adUnitId = m_googleRewardUnitId;
-
         // Create empty rewardVideo request
         AdRequest request = this.CreateAdRequest();
 
         // Pass in the ad unit ID when loading the rewarded video ad.
-        this.m_reward.LoadAd( request, adUnitId );
+        this.m_reward.LoadAd( request, m_googleRewardUnitId );
         this.m_isRecvedReward = false;
     }
     //-------------------------------------------------------------------------

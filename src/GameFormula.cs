@@ -115,42 +115,32 @@ public class GameFormula
     /// </summary>
     public static int CalcLevel(int curLv, int curExp, int levelExp, int getExp)
     {
-        int tempCurLv;
-        int tempCurExp;
-        int tempLevelExp;
-        int tempGetExp;
-
-        tempCurLv = curLv;
-        tempCurExp = curExp;
-        tempLevelExp = levelExp;
-        tempGetExp = getExp;
-
-        if (tempCurLv >= 30)
+        if (curLv >= 30)
         {
-            tempCurLv = 30;
-            tempCurExp = 0;
-            tempLevelExp = LvToExp(tempCurLv);
-            return tempCurLv;
+            curLv = 30;
+            curExp = 0;
+            levelExp = LvToExp(curLv);
+            return curLv;
         }
 
-        tempLevelExp = LvToExp(tempCurLv);
+        levelExp = LvToExp(curLv);
 
-        Debug.Log("level : " + tempCurLv);
-        Debug.Log("level exp : " + tempLevelExp);
+        Debug.Log("level : " + curLv);
+        Debug.Log("level exp : " + levelExp);
 
-        if (tempLevelExp <= tempCurExp + tempGetExp)
+        if (levelExp <= curExp + getExp)
         {
-            ++tempCurLv;
-            tempCurExp = (tempCurExp + tempGetExp) - tempLevelExp;
-            CalcLevel(ref tempCurLv, ref tempCurExp, ref tempLevelExp, 0);
+            ++curLv;
+            curExp = (curExp + getExp) - levelExp;
+            CalcLevel(ref curLv, ref curExp, ref levelExp, 0);
 
         }
         else
         {
-            tempCurExp = tempCurExp + tempGetExp;
+            curExp = curExp + getExp;
         }
 
-        return tempCurLv;
+        return curLv;
     }
 
     public static int ScoreToExp(int score)
