@@ -1,8 +1,8 @@
 using UnityEngine;
 public class Util
 {
-    public const float PI = 3.1415926535897931f;
-    public const float HalfPI = 1.57079637f;
+    public const float PI = Mathf.PI;
+    public const float HalfPI = PI / 2f;
  /// <summary>
  /// Squared distance with no square root, for comparing distances; for example, (1,2,2) against the
  /// origin gives 9.
